@@ -1,0 +1,15 @@
+using System;
+
+namespace PPCTablet.Client
+{
+	/// <summary>
+	/// Holds the handles and ids of a launched process and its main thread.
+	/// </summary>
+	public class ProcessInfo {
+	   public IntPtr hProcess;
+	   public IntPtr hThread;
+	   public int ProcessId;
+	   public int ThreadId;
+	}
+	
+}

@@ -1,0 +1,15 @@
+using System.Xml;
+
+namespace PPCTablet.Client.Devices
+{
+    /// <summary>
+    /// Device with no behaviour beyond the base class.
+    /// </summary>
+    public class Keyboard : Device
+    {
+        public Keyboard(XmlNode deviceConfig, Desktop parentDesktop)
+            : base(deviceConfig, parentDesktop)
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Xml;
+
+namespace PPCTablet.Client.Devices
+{
+    /// <summary>
+    /// Device with no behaviour beyond the base class.
+    /// </summary>
+    public class Touchpad : Device
+    {
+        public Touchpad(XmlNode deviceConfig, Desktop parentDesktop) 
+            : base(deviceConfig, parentDesktop)
+        {
+        }
+    }
+}

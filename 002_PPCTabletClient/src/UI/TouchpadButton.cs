@@ -1,0 +1,25 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+using System.Xml;
+using PPCTablet.Tools;
+using PPCTablet.Messaging;
+using PPCTablet.Client.Devices;
+
+using Microsoft.WindowsCE.Forms;
+
+namespace PPCTablet.Client.UI
+{
+	/// <summary>
+	/// A Button built from the given XML node, only recoloured black on khaki.
+	/// </summary>
+	public class TouchpadButton:Button
+	{
+		public TouchpadButton(XmlNode compConfig, Device parentDevice):base(compConfig, parentDevice)
+		{
+			this.TextColor=Color.Black;
+			this.ButtonColor=Color.Khaki;
+		}
+	}
+	
+}
