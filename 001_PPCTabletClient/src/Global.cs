@@ -7,7 +7,7 @@ namespace PPCTablet.Client
 	/// <summary>
 	/// Fields are shared by every form and start as null, zero or false until set elsewhere.
 	/// </summary>
-	public class Global
+	public partial class Global
 	{
 		// Class used to store global application variables
 		

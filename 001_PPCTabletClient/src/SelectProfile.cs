@@ -95,7 +95,7 @@ namespace PPCTablet.Client
 			if ( (Global.AppFolder == null) || (Global.AppFolder == ""))
 			{
 				ApplicationDirectory = 
-					Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase); 
+					Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location); 
 
 				Global.AppFolder = ApplicationDirectory;
 			}

@@ -160,7 +160,8 @@ namespace PPCTablet.Client
         {
             rsa = new RSAService();
             SessionMessenger = new Transport.Messenger(hostname, port);
-			SessionMessenger.SendByte(M_INIT);
+			if (SessionMessenger.Connected)
+				SessionMessenger.SendByte(M_INIT);
         }
 
         private string GenRandomString(int length)

@@ -3,9 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using PPCTablet.Client.Devices;
 using PPCTablet.Client.UI;
-using PPCTablet.Java;
-using PPCTablet.Messaging;
-using PPCTablet.Tools;
 
 namespace PPCTablet.Client
 {

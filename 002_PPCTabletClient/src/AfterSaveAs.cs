@@ -2,11 +2,8 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using PPCTablet.Java;
-using PPCTablet.Messaging;
 using PPCTablet.Client.Devices;
 using PPCTablet.Client.UI;
-using PPCTablet.Tools;
 
 namespace PPCTablet.Client
 {

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using PPCTablet.Client.UI;
+using Button = System.Windows.Forms.Button;
 using Microsoft.WindowsCE.Forms;
 
 namespace PPCTablet.Client

@@ -335,7 +335,7 @@ namespace PPCTablet.Client {
 			ImageFile += ".gif";
 
 			// The image is loaded from Global.AppFolder, and Bitmap throws if the file is missing.
-			pictureBox1.Image = new Bitmap(Global.AppFolder + @"\" + ImageFile);
+			pictureBox1.Image = new Bitmap(System.IO.Path.Combine(Global.AppFolder, ImageFile));
 		}
 
 		#endregion

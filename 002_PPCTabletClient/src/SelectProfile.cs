@@ -97,7 +97,7 @@ namespace PPCTablet.Client
 			// Global.AppFolder; both this method and Main do this, whichever runs first.
 			if (Global.AppFolder == null  || Global.AppFolder == "")
 			{
-				foldername = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+				foldername = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 				Global.AppFolder = foldername;
 			}
 			else
@@ -270,7 +270,7 @@ namespace PPCTablet.Client
 		
 				if (Global.AppFolder == null  || Global.AppFolder == "")
 				{
-					foldername = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+					foldername = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 					Global.AppFolder = foldername;
 				}
 				else

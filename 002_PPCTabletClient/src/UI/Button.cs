@@ -64,7 +64,7 @@ namespace PPCTablet.Client.UI
             {
                 try
                 {
-                    Global.CornerBitmap = new Bitmap(Global.AppFolder + @"\LeftUpper.gif");
+                    Global.CornerBitmap = new Bitmap(System.IO.Path.Combine(Global.AppFolder, "LeftUpper.gif"));
                 }
                 catch
                 {
@@ -87,7 +87,7 @@ namespace PPCTablet.Client.UI
             //--- otherwise, try to load the image ---//
             try
             {
-                LabelImageBitmap = new Bitmap(Global.AppFolder + @"\" + imageFileName);
+                LabelImageBitmap = new Bitmap(System.IO.Path.Combine(Global.AppFolder, imageFileName));
             }
             catch
             {

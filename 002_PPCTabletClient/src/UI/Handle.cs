@@ -50,7 +50,7 @@ namespace PPCTablet.Client.UI
             // matches the control exactly and no edge can start a resize.
             try
             {
-                HotspotBitmap = new Bitmap(Global.AppFolder + @"\Hotspot.bmp");
+                HotspotBitmap = new Bitmap(System.IO.Path.Combine(Global.AppFolder, "Hotspot.bmp"));
                 HotspotW = HotspotBitmap.Width;
                 HotspotH = HotspotBitmap.Height;
             }

@@ -1,8 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
-using PPCTablet.Tools;
-using PPCTablet.Messaging;
 using PPCTablet.Client.Devices;
 using Microsoft.WindowsCE.Forms;
 

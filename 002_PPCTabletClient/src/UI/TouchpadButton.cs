@@ -2,8 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using System.Xml;
-using PPCTablet.Tools;
-using PPCTablet.Messaging;
 using PPCTablet.Client.Devices;
 
 using Microsoft.WindowsCE.Forms;
