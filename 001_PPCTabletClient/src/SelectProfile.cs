@@ -107,7 +107,10 @@ namespace PPCTablet.Client
 			// Default trial length; the licence check overwrites this with the computed value.
 			Global.DaysLeft = 15;
 			
-			Application.Run(new SelectProfile());
+			SelectProfile selector = new SelectProfile();
+			// A failed trial check has already ended the program.
+			if (Global.KeepLoading)
+				Application.Run(selector);
 		}
 
 		bool isAutoLoading = false;
@@ -160,7 +163,8 @@ namespace PPCTablet.Client
 				about.ShowDialog();
 				
 				// Application.Exit does not stop this constructor, so Init still runs before the
-				// form is discarded.
+				// form is discarded: OnLoad closes it.
+				Global.KeepLoading = false;
 				Application.Exit();
 			}
 			

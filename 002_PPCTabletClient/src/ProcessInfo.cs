@@ -7,6 +7,7 @@ namespace PPCTablet.Client
 	/// Structure to store information about the running process.
 	/// </summary>
 	/// 
+	[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
 	public class ProcessInfo
 	{
 		/// <summary>
