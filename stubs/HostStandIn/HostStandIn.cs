@@ -15,6 +15,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using PPCTablet.Client;
 
 namespace PPCTablet.HostStandIn
@@ -60,25 +61,32 @@ namespace PPCTablet.HostStandIn
 			Print("LISTENING " + address + ":" + port);
 			while (true)
 			{
-				using (TcpClient client = listener.AcceptTcpClient())
+				TcpClient client = listener.AcceptTcpClient();
+				new Thread(delegate()
 				{
-					try
+					using (client)
 					{
-						Serve(client.GetStream(), rsa);
+						try
+						{
+							Serve(client.GetStream(), rsa);
+						}
+						catch (Exception e)
+						{
+							Print("DISCONNECTED " + e.Message);
+						}
 					}
-					catch (Exception e)
-					{
-						Print("DISCONNECTED " + e.Message);
-					}
-				}
+				}).Start();
 			}
 		}
 
 		static void Print(string line)
 		{
-			LastLine = line;
-			Console.WriteLine(line);
-			Console.Out.Flush();
+			lock (CodeNames)
+			{
+				LastLine = line;
+				Console.WriteLine(line);
+				Console.Out.Flush();
+			}
 		}
 
 		static void Serve(NetworkStream stream, RSAService rsa)

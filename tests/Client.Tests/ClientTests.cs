@@ -10,11 +10,11 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class ClientTests : IDisposable
+public abstract class ClientFixture : IDisposable
 {
 	protected readonly string Folder;
 
-	public ClientTests()
+	protected ClientFixture()
 	{
 		Folder = Path.Combine(Path.GetTempPath(), "client-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Folder);
@@ -83,7 +83,11 @@ public class ClientTests : IDisposable
 	{
 		return desktop.Controls.OfType<T>().First(b => b.LabelText == label);
 	}
+}
 
+// The client's jobs up to the login: trial, registration, menus, profile loading, refused logins.
+public class ClientTests : ClientFixture
+{
 	[Fact]
 	public void C1_TrialStartsPassesAgainAndATamperedLicenceEndsTheProgram()
 	{
