@@ -69,7 +69,11 @@ public static class Ui
 				form.DialogResult = Answers.Count > 0 ? Answers.Dequeue() : DialogResult.OK;
 			}
 			else if (OnDialog != null)
-				OnDialog(form);
+			{
+				// Posted, so that dialogs the handler opens in turn are answered too.
+				Action<Form> handler = OnDialog;
+				form.BeginInvoke((MethodInvoker)delegate { handler(form); });
+			}
 		}
 	}
 

@@ -1,0 +1,254 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using PPCTablet.Client;
+using PPCTablet.Client.UI;
+using Xunit;
+using MenuItem = System.Windows.Forms.MenuItem;
+using Timer = System.Windows.Forms.Timer;
+
+// The designer's jobs D2 to D7, each from the profile list or the command line as a user starts it.
+public class JobTests : DesignerTests
+{
+	// Opens a new profile from the list and returns its desktop.
+	Desktop EditNewProfile(string name)
+	{
+		ShowProfileList();
+		NewProfile(name);
+		return Global.GetActiveDesktop();
+	}
+
+	static T Open<T>() where T : Form
+	{
+		return Ui.OpenForms().OfType<T>().Last();
+	}
+
+	static XmlDocument Saved(string path)
+	{
+		XmlDocument doc = new XmlDocument();
+		doc.Load(path);
+		return doc;
+	}
+
+	[Fact]
+	public void D2_StartsWithAProfileNameAndOffersToExecuteIt()
+	{
+		File.WriteAllText(ProfilePath("Home"), "<workspace w=\"240\" h=\"320\"><desktop description=\"Main\" gridX=\"10\" gridY=\"10\" snappedToGrid=\"False\" /></workspace>");
+		string exitText = null;
+		bool switchEnabled = true;
+		Ui.Run(delegate
+		{
+			Timer check = new Timer();
+			check.Interval = 100;
+			check.Tick += delegate
+			{
+				check.Stop();
+				Desktop desktop = Global.GetActiveDesktop();
+				exitText = Ui.Field<MenuItem>(desktop, "mnuExit").Text;
+				switchEnabled = Ui.Field<MenuItem>(desktop, "mnuSwitchProfile").Enabled;
+				desktop.Close();
+			};
+			check.Start();
+			typeof(SelectProfile).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[] { "Home.profile" } });
+		});
+		Assert.Equal("Execute This Profile", exitText);
+		Assert.False(switchEnabled);
+		Assert.Equal("Home", Global.ActiveWorkSpace.ProfileName);
+	}
+
+	[Fact]
+	public void D3_ProfileMenuSavesSavesAsSwitchesAndAsksAboutUnsavedChanges()
+	{
+		Ui.Run(delegate
+		{
+			Desktop desktop = EditNewProfile("Home");
+			Ui.Click(desktop, "mnuNewDesktop");
+			Ui.Click(Open<EditDesktop>(), "btnOK");
+			Assert.True(Global.IsProfileDirty);
+			Ui.Click(desktop, "mnuSave");
+			Assert.False(Global.IsProfileDirty);
+			Assert.Equal(2, Saved(ProfilePath("Home")).DocumentElement.ChildNodes.Count);
+
+			Ui.Click(Global.GetActiveDesktop(), "mnuSaveAs");
+			Ui.Field<TextBox>(Open<ProfileName>(), "txtProfileName").Text = "Copy";
+			Ui.Click(Open<ProfileName>(), "btnOK");
+			Ui.Click(Open<AfterSaveAs>(), "EditNewProfile");
+			Assert.Equal("Copy", Global.ActiveWorkSpace.ProfileName);
+
+			Ui.Click(Global.GetActiveDesktop(), "mnuHelp");
+			Ui.Click(Global.GetActiveDesktop(), "mnuAbout");
+			Assert.Single(Ui.OpenForms().OfType<About>());
+
+			Global.ActiveWorkSpace.AddDesktop();
+			Ui.Answers.Enqueue(DialogResult.No);
+			Ui.Click(Global.GetActiveDesktop(), "mnuSwitchProfile");
+			Assert.True(Global.ProfileSelector.Visible);
+			Assert.False(Global.IsProfileDirty);
+			Assert.Equal(2, Saved(ProfilePath("Copy")).DocumentElement.ChildNodes.Count);
+
+			Global.ActiveWorkSpace.AddDesktop();
+			Ui.Answers.Enqueue(DialogResult.Yes);
+			Ui.Click(Global.GetActiveDesktop(), "mnuExit");
+			Assert.Equal(4, Saved(ProfilePath("Copy")).DocumentElement.ChildNodes.Count);
+			Assert.Equal(2, Ui.Messages.Count(m => m.StartsWith("Changes Not Saved")));
+		});
+	}
+
+	[Fact]
+	public void D4_DesktopMenuAddsEditsSwitchesAndDeletesDesktops()
+	{
+		Ui.Run(delegate
+		{
+			Desktop first = EditNewProfile("Home");
+			Ui.Click(first, "mnuDeleteDesktop");
+			Assert.Equal(": This is the only desktop in the profile and cannot be deleted.", Ui.Messages.Last());
+
+			Ui.Click(first, "mnuNewDesktop");
+			EditDesktop edit = Open<EditDesktop>();
+			Ui.Field<TextBox>(edit, "txtDescription").Text = "Second";
+			Ui.Field<TextBox>(edit, "txtXGrid").Text = "x";
+			Ui.Click(edit, "btnOK");
+			Assert.Contains("'X Grid' needs to be an integer.", Ui.Messages.Last());
+			Ui.Field<TextBox>(edit, "txtXGrid").Text = "20";
+			Ui.Field<CheckBox>(edit, "chkSnapToGrid").Checked = true;
+			Ui.Click(edit, "btnOK");
+			Desktop second = Global.GetActiveDesktop();
+			Assert.Equal("Second", second.Description);
+			Assert.True(second.ControlHandle.SnappedToGrid);
+			Assert.Equal(20, second.ControlHandle.GridX);
+
+			Ui.Click(second, "mnuSwitchDesktop");
+			SwitchDesktop switcher = Open<SwitchDesktop>();
+			Ui.Field<ListBox>(switcher, "DesktopList").SelectedIndex = 0;
+			Ui.Click(switcher, "btnOK");
+			Assert.Same(first, Global.GetActiveDesktop());
+			Assert.True(first.Visible);
+
+			Ui.Answers.Enqueue(DialogResult.Yes);
+			Ui.Click(first, "mnuDeleteDesktop");
+			Assert.Single(Global.ActiveWorkSpace.OpenedDesktops);
+			Assert.Same(second, Global.GetActiveDesktop());
+			Assert.Equal(0, second.DesktopIndex);
+			Global.ActiveWorkSpace.SaveProfile("Home");
+			Assert.Equal("Second", Saved(ProfilePath("Home")).DocumentElement.FirstChild.Attributes["description"].Value);
+		});
+	}
+
+	[Fact]
+	public void D5_ComponentMenuAddsEveryTypeEditsAndDeletesThem()
+	{
+		Ui.Run(delegate
+		{
+			Desktop desktop = EditNewProfile("Home");
+			string[] menus = { "mnuFileSystem", "mnuDisplayFeedback", "mnuAddTouchpadButton", "mnuAddTouchpadButtonLock",
+				"mnuAddTouchpadArea", "mnuAddTabletButton", "mnuAddTabletArea", "mnuAddScrollArea", "mnuAddDesktopButton" };
+			foreach (string menu in menus)
+			{
+				Ui.Click(desktop, menu);
+				Form dialog = Ui.OpenForms().Last();
+				ComboBox mapped = dialog is EditButton ? Ui.Field<ComboBox>(dialog, "selMappedValue") : null;
+				if (mapped != null)
+					mapped.SelectedIndex = 1;
+				Ui.Click(dialog, "btnOK");
+				Assert.False(dialog.Visible, menu);
+			}
+
+			Ui.Click(desktop, "mnuAddKeyButton");
+			EditKeyButton keys = Open<EditKeyButton>();
+			Ui.Click(keys, "btnRecord");
+			Ui.Call(keys, "OnKeyDown", new KeyEventArgs(Keys.A));
+			Ui.Call(keys, "OnKeyUp", new KeyEventArgs(Keys.A));
+			Ui.Click(keys, "btnRecord");
+			Ui.Click(keys, "Esc");
+			Ui.Field<TextBox>(keys, "txtLabelText").Text = "A";
+			Ui.Click(keys, "btnOK");
+
+			Global.ActiveWorkSpace.SaveProfile("Home");
+			XmlDocument saved = Saved(ProfilePath("Home"));
+			Assert.Equal("FC 41 41 FD 41 41 FC 1b 1b FD 1b 1b", saved.SelectSingleNode("//keyButton").Attributes["mappedValue"].Value);
+			Assert.Equal("L", saved.SelectSingleNode("//touchpadButton").Attributes["mappedValue"].Value);
+			Assert.Equal("CLEAR", saved.SelectSingleNode("//tabletButton").Attributes["mappedValue"].Value);
+			Assert.Equal("1", saved.SelectSingleNode("//desktopButton").Attributes["mappedValue"].Value);
+			foreach (string type in new string[] { "browserArea", "feedbackArea", "touchpadButtonLock", "touchpadArea", "tabletArea", "scrollbarArea" })
+				Assert.NotNull(saved.SelectSingleNode("//" + type));
+
+			Ui.Click(desktop, "mnuAddTabletArea");
+			Assert.Equal(": An existing tablet motion area already exists on this desktop.", Ui.Messages.Last());
+			Assert.Single(saved.SelectNodes("//tabletArea"));
+
+			KeyButton key = desktop.Controls.OfType<KeyButton>().Single();
+			desktop.ControlHandle.MappedControl = key;
+			desktop.ControlHandle.Visible = true;
+			Ui.Click(desktop, "mnuEditComponent");
+			Ui.Field<TextBox>(Open<EditKeyButton>(), "txtLeft").Text = "50";
+			Ui.Click(Open<EditKeyButton>(), "btnOK");
+			Assert.Equal(50, key.X);
+
+			Ui.Answers.Enqueue(DialogResult.Yes);
+			Ui.Click(desktop, "mnuDeleteComponent");
+			Assert.Empty(desktop.Controls.OfType<KeyButton>());
+			Global.ActiveWorkSpace.SaveProfile("Home");
+			Assert.Null(Saved(ProfilePath("Home")).SelectSingleNode("//keyButton"));
+		});
+	}
+
+	[Fact]
+	public void D6_HandleMovesAndResizesAComponentOntoTheGrid()
+	{
+		Ui.Run(delegate
+		{
+			Desktop desktop = EditNewProfile("Home");
+			desktop.SetProperties("Main", 10, 10, true);
+			Ui.Click(desktop, "mnuAddTouchpadArea");
+			Ui.Click(Open<EditNavArea>(), "btnOK");
+			TouchpadArea area = desktop.Controls.OfType<TouchpadArea>().Single();
+			Handle handle = desktop.ControlHandle;
+
+			Ui.Call(area, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 50, 50, 0));
+			Ui.Call(handle, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 1, 73, 64, 0));
+			Ui.Call(handle, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 73, 64, 0));
+			Assert.Equal(30, area.X);
+			Assert.Equal(20, area.Y);
+			Assert.True(handle.Visible);
+
+			int right = handle.Width - 2, bottom = handle.Height - 2;
+			Ui.Call(handle, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, right, bottom, 0));
+			Ui.Call(handle, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 1, right + 38, bottom + 12, 0));
+			Ui.Call(handle, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, right + 38, bottom + 12, 0));
+			// The component's last pixel column and row land on the grid lines.
+			Assert.Equal(170, area.X + area.W - 1);
+			Assert.Equal(130, area.Y + area.H - 1);
+			Assert.True(Global.IsProfileDirty);
+		});
+	}
+
+	[Fact]
+	public void D7_HardwareButtonGetsARecordedKeyStringAndLosesIt()
+	{
+		Ui.Run(delegate
+		{
+			Desktop desktop = EditNewProfile("Home");
+			Ui.OnDialog = delegate(Form form)
+			{
+				Ui.Click(form, "btnGoToAssign");
+				Ui.Click(form, "btnRecord");
+				Ui.Call(form, "OnKeyDown", new KeyEventArgs(Keys.B));
+				Ui.Call(form, "OnKeyUp", new KeyEventArgs(Keys.B));
+				Ui.Click(form, "btnRecord");
+				Ui.Click(form, "btnOK");
+			};
+			Ui.Click(desktop, "mnuConfigHardwareBUttons");
+			XmlNode node = desktop.DesktopConfig.SelectSingleNode("device[@type='HardwareKeys']");
+			Assert.Equal("193", node.Attributes["keycode"].Value);
+			Assert.Equal("FC 42 42 FD 42 42", node.Attributes["mappedValue"].Value);
+			Assert.Equal("Success: Button 1 assigned successfully.", Ui.Messages.Last());
+
+			Ui.OnDialog = delegate(Form form) { Ui.Click(form, "Unassign"); };
+			Ui.Click(desktop, "mnuConfigHardwareBUttons");
+			Assert.Null(desktop.DesktopConfig.SelectSingleNode("device[@type='HardwareKeys']"));
+		});
+	}
+}
