@@ -59,8 +59,13 @@ public abstract class ClientFixture : IDisposable
 	// to the given action.
 	protected void LoadSample(SelectProfile selector, Action<Login> login)
 	{
+		Load(selector, "Sample", login);
+	}
+
+	protected void Load(SelectProfile selector, string profile, Action<Login> login)
+	{
 		Ui.OnDialog = delegate(Form form) { Ui.OnDialog = null; login((Login)form); if (form.Visible) form.Close(); };
-		Ui.Field<ListBox>(selector, "ProfileList").SelectedItem = "Sample";
+		Ui.Field<ListBox>(selector, "ProfileList").SelectedItem = profile;
 		Ui.Click(selector, "btnOK");
 	}
 
@@ -106,6 +111,28 @@ public class ClientTests : ClientFixture
 			new SelectProfile();
 			Assert.Equal(1, tab);
 			Assert.False(Global.KeepLoading);
+		});
+	}
+
+	[Fact]
+	public void TrialRefusesAnExpiredLicenceAndAClockSetBack()
+	{
+		Ui.Run(delegate
+		{
+			SelectProfile selector = Start();
+			string licence = Path.Combine(Folder, "idatae.lic");
+			foreach (int[] days in new int[][] { new int[] { -20, -20 }, new int[] { 0, 3 } })
+			{
+				// The registry keeps the install date that the licence file names.
+				string installed = DateTime.Today.AddDays(days[0]).ToShortDateString();
+				Registry.SetString(installed);
+				// A refused check leaves its reader of the licence file to the finalizer.
+				GC.Collect();
+				GC.WaitForPendingFinalizers();
+				File.WriteAllLines(licence, new string[] { Registry.rot2e(installed), Registry.rot2e(DateTime.Today.AddDays(days[1]).ToShortDateString()) });
+				Assert.False((bool)Ui.Call(selector, "LIV"));
+				Assert.True(Global.DaysLeft < 0);
+			}
 		});
 	}
 

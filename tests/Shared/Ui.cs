@@ -34,9 +34,14 @@ public static class Ui
 		{
 			Work.Add(delegate
 			{
+				// A timer of its own for each run: the programs' Application.Exit stops the ones before.
+				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+				timer.Interval = 50;
+				timer.Tick += delegate { AnswerDialogs(); };
+				timer.Start();
 				try { action(); Application.DoEvents(); }
 				catch (Exception e) { failure = e; }
-				finally { done.Set(); }
+				finally { timer.Dispose(); done.Set(); }
 			});
 			if (!done.WaitOne(60000))
 				throw new TimeoutException("The UI thread did not finish in time");
@@ -47,10 +52,6 @@ public static class Ui
 
 	static void Loop()
 	{
-		System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-		timer.Interval = 50;
-		timer.Tick += delegate { AnswerDialogs(); };
-		timer.Start();
 		foreach (Action action in Work.GetConsumingEnumerable())
 			action();
 	}
