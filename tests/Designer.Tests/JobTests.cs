@@ -195,6 +195,14 @@ public class JobTests : DesignerTests
 		});
 	}
 
+	// Moves the pointer to a point of the desktop, then lifts the stylus there.
+	static void MoveTo(Handle handle, int x, int y)
+	{
+		Cursor.Position = handle.Parent.PointToScreen(new System.Drawing.Point(x, y));
+		Ui.Call(handle, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+		Ui.Call(handle, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+	}
+
 	[Fact]
 	public void D6_HandleMovesAndResizesAComponentOntoTheGrid()
 	{
@@ -207,17 +215,16 @@ public class JobTests : DesignerTests
 			TouchpadArea area = desktop.Controls.OfType<TouchpadArea>().Single();
 			Handle handle = desktop.ControlHandle;
 
+			// The stylus goes down on the component, then moves: the pointer is where the handle reads it.
 			Ui.Call(area, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 50, 50, 0));
-			Ui.Call(handle, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 1, 73, 64, 0));
-			Ui.Call(handle, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 73, 64, 0));
+			MoveTo(handle, 83, 74);
 			Assert.Equal(30, area.X);
 			Assert.Equal(20, area.Y);
 			Assert.True(handle.Visible);
 
 			int right = handle.Width - 2, bottom = handle.Height - 2;
 			Ui.Call(handle, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, right, bottom, 0));
-			Ui.Call(handle, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 1, right + 38, bottom + 12, 0));
-			Ui.Call(handle, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, right + 38, bottom + 12, 0));
+			MoveTo(handle, handle.Left + right + 38, handle.Top + bottom + 12);
 			// The component's last pixel column and row land on the grid lines.
 			Assert.Equal(170, area.X + area.W - 1);
 			Assert.Equal(130, area.Y + area.H - 1);

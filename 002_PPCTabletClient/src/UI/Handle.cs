@@ -228,10 +228,10 @@ namespace PPCTablet.Client.UI
         {
             if (Pressed) // still in pressing mode, need to do re-size/re-location
             {
-                // Converted to parent coordinates, so the deltas stay valid after the handle
-                // itself moves.
-                int newX = this.Left + e.X;
-                int newY = this.Top + e.Y;
+                // The pointer in parent coordinates, so the deltas stay valid after the handle
+                // itself moves (Mono hands some captured moves over in the parent's coordinates).
+                int newX = Parent.PointToClient(MousePosition).X;
+                int newY = Parent.PointToClient(MousePosition).Y;
 
                 if (SnappedToGrid)
                     RepositionHandleSnapped(newX, newY);
