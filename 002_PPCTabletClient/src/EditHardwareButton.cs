@@ -716,6 +716,7 @@ namespace PPCTablet.Client
 		private	void btnRecord_Click(object sender, EventArgs e)
 		{
 			IsRecording = !IsRecording;
+			KeyPreview = IsRecording;	// keys reach the form whichever control has the focus
 
 			if (IsRecording == true)
 			{

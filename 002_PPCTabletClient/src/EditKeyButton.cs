@@ -620,6 +620,7 @@ namespace PPCTablet.Client
 			// Starting a recording discards the previous sequence. Save and Cancel stay disabled
 			// until recording stops, so a half-recorded sequence cannot be saved from this tab.
 			this.IsRecording=!this.IsRecording;
+			this.KeyPreview=this.IsRecording;
 
 			if (this.IsRecording)
 			{

@@ -28,8 +28,7 @@ public class DesignerToClientTests : ClientFixture
 				Ui.Click(designed, "mnuAddKeyButton");
 				Designer.EditKeyButton keys = Ui.OpenForms().OfType<Designer.EditKeyButton>().Single();
 				Ui.Click(keys, "btnRecord");
-				Ui.Call(keys, "OnKeyDown", new KeyEventArgs(Keys.Q));
-				Ui.Call(keys, "OnKeyUp", new KeyEventArgs(Keys.Q));
+				Ui.Type(Ui.Field<System.Windows.Forms.Button>(keys, "btnRecord"), Keys.Q);
 				Ui.Click(keys, "btnRecord");
 				Ui.Field<TextBox>(keys, "txtLabelText").Text = "Q";
 				Ui.Click(keys, "btnOK");

@@ -159,8 +159,7 @@ public class JobTests : DesignerTests
 			Ui.Click(desktop, "mnuAddKeyButton");
 			EditKeyButton keys = Open<EditKeyButton>();
 			Ui.Click(keys, "btnRecord");
-			Ui.Call(keys, "OnKeyDown", new KeyEventArgs(Keys.A));
-			Ui.Call(keys, "OnKeyUp", new KeyEventArgs(Keys.A));
+			Ui.Type(Ui.Field<System.Windows.Forms.Button>(keys, "btnRecord"), Keys.A);
 			Ui.Click(keys, "btnRecord");
 			Ui.Click(keys, "Esc");
 			Ui.Field<TextBox>(keys, "txtLabelText").Text = "A";
@@ -242,8 +241,8 @@ public class JobTests : DesignerTests
 			{
 				Ui.Click(form, "btnGoToAssign");
 				Ui.Click(form, "btnRecord");
-				Ui.Call(form, "OnKeyDown", new KeyEventArgs(Keys.B));
-				Ui.Call(form, "OnKeyUp", new KeyEventArgs(Keys.B));
+				// Typed while the Start Recording button keeps the focus: the key goes to the button.
+				Ui.Type(Ui.Field<System.Windows.Forms.Button>(form, "btnRecord"), Keys.B);
 				Ui.Click(form, "btnRecord");
 				Ui.Click(form, "btnOK");
 			};

@@ -101,6 +101,13 @@ public static class Ui
 			Call(control, "OnClick", EventArgs.Empty);
 	}
 
+	// Types a key into the focused control, down then up, as the window system hands it over.
+	public static void Type(Control focused, Keys key)
+	{
+		foreach (int message in new int[] { 0x100, 0x101 })
+			Call(focused, "ProcessKeyMessage", Message.Create(focused.Handle, message, (IntPtr)key, IntPtr.Zero));
+	}
+
 	public static object Call(object owner, string method, params object[] args)
 	{
 		for (Type type = owner.GetType(); type != null; type = type.BaseType)
