@@ -55,7 +55,8 @@ namespace PPCTablet.Client
 
             while (FeedbackThreadRunning)
             {
-                foreach (FeedbackDisplay area in Global.ActiveWorkSpace.FeedbackAreas)
+                // A copy: a new log-in from this thread puts other areas in the list.
+                foreach (FeedbackDisplay area in Global.ActiveWorkSpace.FeedbackAreas.ToArray())
                 {
                     Application.DoEvents();
 
@@ -143,7 +144,8 @@ namespace PPCTablet.Client
             {
                 FeedbackThreadRunning = false;
 
-                while (!FeedbackThreadExited)
+                // The feedback thread itself stops here when it finds the connection lost.
+                while (!FeedbackThreadExited && Thread.CurrentThread != FeedbackThread)
                 {
                     Thread.Sleep(100);
                     Application.DoEvents();

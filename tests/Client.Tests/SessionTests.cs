@@ -294,4 +294,28 @@ public class SessionTests : ClientFixture
 		});
 		Assert.True(loginShown);
 	}
+
+	[Fact]
+	public void C15_LostConnectionWhileFramesArriveBringsTheLoginDialogBack()
+	{
+		Connect();
+		Ui.Run(delegate { Switch("Tablet"); });
+		Host.WaitFor("Tablet_Rotation");
+		Session lost = Global.TransferSession;
+		for (int i = 0; i < 50 && lost.FramesNumber == 0; i++)
+			Thread.Sleep(100);
+		bool loginShown = false;
+		Ui.OnDialog = delegate(Form form) { loginShown = form is Login; form.Close(); };
+		Ui.Run(delegate
+		{
+			Host.Dispose();
+			for (int i = 0; i < 100 && !loginShown; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(100);
+			}
+		});
+		Assert.True(loginShown);
+		Assert.False(lost.SessionConnected);
+	}
 }

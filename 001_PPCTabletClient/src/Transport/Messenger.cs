@@ -51,12 +51,14 @@ namespace PPCTablet.Client.Transport
 
 		public byte ReadByte()
 		{
-			byte onebyte;
+			int onebyte;
 			lock (networkStream)
 			{
-				onebyte = (byte)networkStream.ReadByte();
+				onebyte = networkStream.ReadByte();
 			}
-			return onebyte;
+			if(onebyte<0)
+				throw new IOException("Connection closed");
+			return (byte)onebyte;
 		}
 
 		public void SendByte(byte thebyte)
