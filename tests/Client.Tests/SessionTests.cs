@@ -53,6 +53,14 @@ public class SessionTests : ClientFixture
 		Ui.Call(control, "OnClick", EventArgs.Empty);
 	}
 
+	// The stylus goes down at one point of the area, moves to another and is lifted there.
+	static void Stroke(Control area, int x1, int y1, int x2, int y2)
+	{
+		Ui.Call(area, "OnMouseDown", At(x1, y1));
+		Ui.Call(area, "OnMouseMove", At(x2, y2));
+		Ui.Call(area, "OnMouseUp", At(x2, y2));
+	}
+
 	static void Switch(string label)
 	{
 		Tap(Find<DesktopButton>(ActiveDesktop, label));
@@ -109,9 +117,7 @@ public class SessionTests : ClientFixture
 		Ui.Run(delegate
 		{
 			TouchpadArea area = ActiveDesktop.Controls.OfType<TouchpadArea>().Single();
-			Ui.Call(area, "OnMouseDown", At(5, 6));
-			Ui.Call(area, "OnMouseMove", At(7, 8));
-			Ui.Call(area, "OnMouseUp", At(7, 8));
+			Stroke(area, 5, 6, 7, 8);
 			Tap(Find<TouchpadButton>(ActiveDesktop, "R"));
 			TouchpadButtonLock buttonLock = Find<TouchpadButtonLock>(ActiveDesktop, "Lock L");
 			Tap(buttonLock);
@@ -136,9 +142,7 @@ public class SessionTests : ClientFixture
 		{
 			Switch("Tablet");
 			TabletArea area = ActiveDesktop.Controls.OfType<TabletArea>().Single();
-			Ui.Call(area, "OnMouseDown", At(10, 20));
-			Ui.Call(area, "OnMouseMove", At(30, 40));
-			Ui.Call(area, "OnMouseUp", At(30, 40));
+			Stroke(area, 10, 20, 30, 40);
 			Assert.Single(Ui.Field<System.Collections.ArrayList>(area, "Strokes"));
 			Tap(Find<TabletButton>(ActiveDesktop, "SET"));
 			Tap(Find<TabletButton>(ActiveDesktop, "CLEAR"));
@@ -157,9 +161,7 @@ public class SessionTests : ClientFixture
 		Ui.Run(delegate
 		{
 			ScrollBarArea area = ActiveDesktop.Controls.OfType<ScrollBarArea>().Single();
-			Ui.Call(area, "OnMouseDown", At(3, 50));
-			Ui.Call(area, "OnMouseMove", At(3, 60));
-			Ui.Call(area, "OnMouseUp", At(3, 60));
+			Stroke(area, 3, 50, 3, 60);
 		});
 		Host.WaitFor("Scroll_Down 3 50");
 		Host.WaitFor("Scroll_Move 3 60");
@@ -186,7 +188,8 @@ public class SessionTests : ClientFixture
 	public void C11_MappedHardwareButtonSendsItsKeyString()
 	{
 		Connect();
-		Ui.Run(delegate { Ui.Call(ActiveDesktop, "OnKeyDown", new KeyEventArgs((Keys)0xC1)); });
+		// The key reaches whichever control of the desktop has the focus.
+		Ui.Run(delegate { Ui.Type(Find<KeyButton>(ActiveDesktop, "Enter"), (Keys)0xC1); });
 		Assert.True(Global.ActiveWorkSpace.UsesHardwareButtons);
 		Host.WaitFor("ServerKeyDown 27 27");
 		Host.WaitFor("ServerKeyUp 27 27");
