@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using PPCTablet.Client.Devices;
+using PPCTablet.Client.UI;
 
 namespace PPCTablet.Client
 {
@@ -89,10 +90,9 @@ namespace PPCTablet.Client
 			{
 				if (device is FeedbackDisplay)
 					workSpace.FeedbackAreas.Add(device);
-				else if (device is Tablet && ((Tablet)device).thisArea != null)
-					((Tablet)device).SetOptions(((Tablet)device).thisArea.XSensitivity, ((Tablet)device).thisArea.YSensitivity, ((Tablet)device).thisArea.Rotation);
-				else if (device is Touchpad && ((Touchpad)device).thisArea != null)
-					((Touchpad)device).SetOptions(((Touchpad)device).thisArea.XSensitivity, ((Touchpad)device).thisArea.YSensitivity, ((Touchpad)device).thisArea.Rotation);
+				NavArea area = device is Tablet ? (NavArea)((Tablet)device).thisArea : device is Touchpad ? ((Touchpad)device).thisArea : null;
+				if (area != null)
+					area.SetOptions(area.XSensitivity, area.YSensitivity, area.Rotation);
 			}
 			if (workSpace.FeedbackAreas.Count > 0)
 				session.StartFeedback();

@@ -162,8 +162,8 @@ namespace PPCTablet.Client
 				About about = new About(true);
 				about.ShowDialog();
 				
-				// Application.Exit does not stop this constructor, so Init still runs before the
-				// form is discarded: OnLoad closes it.
+				// Application.Exit does not stop this constructor, so Init still runs; KeepLoading
+				// keeps the form from being shown.
 				Global.KeepLoading = false;
 				Application.Exit();
 			}

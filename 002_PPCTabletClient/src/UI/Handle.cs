@@ -230,8 +230,9 @@ namespace PPCTablet.Client.UI
             {
                 // The pointer in parent coordinates, so the deltas stay valid after the handle
                 // itself moves (Mono hands some captured moves over in the parent's coordinates).
-                int newX = Parent.PointToClient(MousePosition).X;
-                int newY = Parent.PointToClient(MousePosition).Y;
+                Point pointer = Parent.PointToClient(MousePosition);
+                int newX = pointer.X;
+                int newY = pointer.Y;
 
                 if (SnappedToGrid)
                     RepositionHandleSnapped(newX, newY);
