@@ -88,7 +88,8 @@ namespace PPCTablet.Client
 			workSpace.FeedbackAreas.Clear();
 			foreach (Device device in Devices)
 			{
-				if (device is FeedbackDisplay)
+				// A feedback device whose area was deleted in the designer has nothing to repaint.
+				if (device is FeedbackDisplay && ((FeedbackDisplay)device).thisArea != null)
 					workSpace.FeedbackAreas.Add(device);
 				NavArea area = device is Tablet ? (NavArea)((Tablet)device).thisArea : device is Touchpad ? ((Touchpad)device).thisArea : null;
 				if (area != null)

@@ -147,6 +147,8 @@ namespace PPCTablet.Client
                sw.Close();
 
                // The switch comes after the writer is closed, so the file is complete on disk.
+               if (Global.ProfileSelector == null)
+                  Global.ProfileSelector = new SelectProfile();
                Global.ProfileSelector.SwitchProfile(pName);
                this.Close();
 

@@ -34,7 +34,13 @@ public class DesignerToClientTests : ClientFixture
 				Ui.Click(keys, "btnOK");
 				Ui.Click(designed, "mnuAddTouchpadArea");
 				Ui.Click(Ui.OpenForms().OfType<Designer.EditNavArea>().Single(), "btnOK");
+				// A feedback area added, then deleted, leaves its device behind, empty.
+				Ui.Click(designed, "mnuDisplayFeedback");
+				Ui.Click(Ui.OpenForms().Last(), "btnOK");
+				Ui.Answers.Enqueue(DialogResult.Yes);
+				Ui.Click(designed, "mnuDeleteComponent");
 				Ui.Click(designed, "mnuSave");
+				Assert.Contains("\"FeedbackDisplay\"", System.IO.File.ReadAllText(System.IO.Path.Combine(Folder, "Made.profile")));
 				Ui.CloseAll();
 
 				Load(Start(), "Made", delegate(Login login)

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml;
 using PPCTablet.Client;
@@ -37,8 +38,9 @@ public class JobTests : DesignerTests
 	public void D2_StartsWithAProfileNameAndOffersToExecuteIt()
 	{
 		File.WriteAllText(ProfilePath("Home"), "<workspace w=\"240\" h=\"320\"><desktop description=\"Main\" gridX=\"10\" gridY=\"10\" snappedToGrid=\"False\" /></workspace>");
-		string exitText = null;
+		string exitText = null, started = null;
 		bool switchEnabled = true;
+		Exception failure = null;
 		Ui.Run(delegate
 		{
 			Timer check = new Timer();
@@ -49,6 +51,15 @@ public class JobTests : DesignerTests
 				Desktop desktop = Global.GetActiveDesktop();
 				exitText = Ui.Field<MenuItem>(desktop, "mnuExit").Text;
 				switchEnabled = Ui.Field<MenuItem>(desktop, "mnuSwitchProfile").Enabled;
+				started = Global.ActiveWorkSpace.ProfileName;
+				// Started with a name there is no profile list, yet Create New Profile opens the new one.
+				try
+				{
+					Ui.Click(desktop, "mnuNewProfile");
+					Ui.Field<TextBox>(Open<NewProfile>(), "txtProfileName").Text = "Delta";
+					Ui.Click(Open<NewProfile>(), "btnOK");
+				}
+				catch (Exception e) { failure = e; }
 				desktop.Close();
 			};
 			check.Start();
@@ -56,7 +67,10 @@ public class JobTests : DesignerTests
 		});
 		Assert.Equal("Execute This Profile", exitText);
 		Assert.False(switchEnabled);
-		Assert.Equal("Home", Global.ActiveWorkSpace.ProfileName);
+		Assert.Equal("Home", started);
+		Assert.Null(failure);
+		Assert.Equal("Delta", Global.ActiveWorkSpace.ProfileName);
+		Assert.True(Global.GetActiveDesktop().Visible);
 	}
 
 	[Fact]
@@ -194,11 +208,29 @@ public class JobTests : DesignerTests
 		});
 	}
 
-	// Moves the pointer to a point of the desktop, then lifts the stylus there.
+	[DllImport("libX11")] static extern IntPtr XOpenDisplay(IntPtr name);
+	[DllImport("libX11")] static extern IntPtr XDefaultRootWindow(IntPtr display);
+	[DllImport("libX11")] static extern int XGrabPointer(IntPtr display, IntPtr window, bool ownerEvents, uint mask, int pointerMode, int keyboardMode, IntPtr confineTo, IntPtr cursor, IntPtr time);
+	[DllImport("libX11")] static extern int XCloseDisplay(IntPtr display);
+
+	// Whether a window holds the pointer: a grab of another connection then fails (AlreadyGrabbed).
+	static bool PointerGrabbed()
+	{
+		IntPtr display = XOpenDisplay(IntPtr.Zero);
+		int result = XGrabPointer(display, XDefaultRootWindow(display), false, 0, 1, 1, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero);
+		XCloseDisplay(display);
+		return result == 1;
+	}
+
+	// Moves the pointer to a point of the desktop, then lifts the stylus there. The handle repaints
+	// during the drag, hiding itself once, and keeps the pointer, so it gets the mouse-up wherever it is.
 	static void MoveTo(Handle handle, int x, int y)
 	{
 		Cursor.Position = handle.Parent.PointToScreen(new System.Drawing.Point(x, y));
 		Ui.Call(handle, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+		handle.Refresh();
+		handle.Refresh();
+		Assert.True(PointerGrabbed());
 		Ui.Call(handle, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
 	}
 
@@ -228,6 +260,11 @@ public class JobTests : DesignerTests
 			Assert.Equal(170, area.X + area.W - 1);
 			Assert.Equal(130, area.Y + area.H - 1);
 			Assert.True(Global.IsProfileDirty);
+
+			// Past the dead zone to the left is a drag too.
+			Ui.Call(area, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+			MoveTo(handle, area.Left - 10, area.Top + 10);
+			Assert.Equal(10, area.X);
 		});
 	}
 

@@ -140,6 +140,14 @@ namespace PPCTablet.Client.UI
 
             // show the handle again, so it new paints itself upon topologically bottomest control
             this.Visible = true;
+
+            // Hiding ends the pointer grab, so a drag takes it again: the handle then gets the
+            // moves and the mouse-up wherever the pointer goes.
+            if (Pressed)
+            {
+                this.Capture = false;
+                this.Capture = true;
+            }
         }
 
         private void ResetRefreshFlag()
@@ -273,9 +281,8 @@ namespace PPCTablet.Client.UI
             // decrease sensitivity by initial movement
             if (DecreasedSensitivity)
             {
-                // Only positive moves end the dead zone; any move left or up keeps both deltas at
-                // 5 or below, so it stays ignored until another move passes the limit.
-                if (deltaX <= 5 && deltaY <= 5) 
+                // The dead zone is the distance, so a move in any direction past 5 pixels ends it.
+                if (System.Math.Abs(deltaX) <= 5 && System.Math.Abs(deltaY) <= 5) 
                     return;
                 else 
                     DecreasedSensitivity = false;
@@ -349,7 +356,7 @@ namespace PPCTablet.Client.UI
             // decrease sensitivity by initial movement
             if (DecreasedSensitivity)
             {
-                if (deltaX <= 5 && deltaY <= 5) return;
+                if (System.Math.Abs(deltaX) <= 5 && System.Math.Abs(deltaY) <= 5) return;
                 else DecreasedSensitivity = false;
             }
 
