@@ -59,12 +59,12 @@ namespace PPCTablet.Client
 			
 			optTryConnect.Checked=true;
 			DisableCredentials(null,null);
+			checkEncryption.Checked=true;
 			LoadLRU();
 			this.Resize+=new EventHandler(Form_Resize);
 			inputPanel1.Enabled=true;
 			txtHostAddress.Focus();
 			txtHostAddress.SelectAll();
-			checkEncryption.Checked=true;
 			AutoLogin=true;
 		}
 
@@ -82,12 +82,12 @@ namespace PPCTablet.Client
 			
 			optTryConnect.Checked=true;
 			DisableCredentials(null,null);
+			checkEncryption.Checked=true;
 			LoadLRU();
 			this.Resize+=new EventHandler(Form_Resize);
 			inputPanel1.Enabled=true;
 			txtHostAddress.Focus();
 			txtHostAddress.SelectAll();
-			checkEncryption.Checked=true;
 			AutoLogin=autoload;
 		}
 
@@ -426,6 +426,7 @@ namespace PPCTablet.Client
 				txtPassword.Text=hi.Password;
 				txtUserName.Text=hi.Username;
 				txtPort.Text=hi.Port.ToString();
+				checkEncryption.Checked=hi.Secure;
 				chkRememberPass.Checked=hi.RememberPass;
 				if(hi.Username!=null && hi.Username.Length>0)
 				{
@@ -686,7 +687,11 @@ namespace PPCTablet.Client
 		{
 			byte[] si=new byte[128];
 			ProcessInfo pi=new ProcessInfo();
-			CreateProcess ("peghelp.exe", "file:ClientHelp.htm", IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, si, pi);
+			if(CreateProcess ("peghelp.exe", "file:ClientHelp.htm", IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, si, pi)!=0)
+			{
+				Utils.CloseHandle(pi.hProcess);
+				Utils.CloseHandle(pi.hThread);
+			}
 		}
 
 		private void mnuAbout_Click(object sender, System.EventArgs e)
@@ -813,6 +818,7 @@ namespace PPCTablet.Client
 					txtPassword.Text=hi.Password;
 					txtUserName.Text=hi.Username;
 					txtPort.Text=hi.Port.ToString();
+					checkEncryption.Checked=hi.Secure;
 					break;
 				}
 			}

@@ -300,8 +300,18 @@ namespace PPCTablet.Client
 				ShowWaitCursor(true);
 				
 				// Create the user workspace according the the profile selected
-				// in the list box.
-				CreateUserWorkSpace(ProfileList.Text);
+				// in the list box. A profile that does not load has shown why; the list stays.
+				try
+				{
+					CreateUserWorkSpace(ProfileList.Text);
+				}
+				catch (Exception failure)
+				{
+					ShowWaitCursor(false);
+					if (failure is XmlException || failure is IOException)
+						return;
+					throw;
+				}
 				
 				// Go back to the normal cursor
 				ShowWaitCursor(false);
@@ -443,8 +453,12 @@ namespace PPCTablet.Client
 			// A zeroed 128-byte buffer is passed as the startup info block.
 			byte[] si = new byte[128];
 			ProcessInfo pi = new ProcessInfo();
-			// Opens the help page in the system help viewer; the return value is not checked.
-			CreateProcess("peghelp.exe", "file:ClientHelp.htm", IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, si, pi);
+			// Opens the help page in the system help viewer; a started viewer's handles are released.
+			if (CreateProcess("peghelp.exe", "file:ClientHelp.htm", IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, si, pi) != 0)
+			{
+				Utils.CloseHandle(pi.hProcess);
+				Utils.CloseHandle(pi.hThread);
+			}
 
 		}
 
@@ -473,6 +487,7 @@ namespace PPCTablet.Client
 			{
 				this.SplashText.Location = new Point(8,8);
 				this.SplashText.Size = new Size(192,20);
+				this.panel2.Size = new Size(240, 1);
 
 				this.ProfileList.Location = new Point(8,40);
 				this.ProfileList.Size = new Size(224, 154);

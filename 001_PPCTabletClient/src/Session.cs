@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -155,7 +156,8 @@ namespace PPCTablet.Client
 
         public void ResumeFeedback()
         {
-            FeedbackThreadRunning = true;
+            // The stop let the thread end, so a new one starts.
+            StartFeedback();
         }
 
         void InitSession(string hostname, int port)
@@ -328,6 +330,9 @@ namespace PPCTablet.Client
             return directory;
         }
 
+        // Synchronized: a request and its answer hold the session, so no feedback frame comes
+        // between them on the one connection (ReadJPEGImage waits its turn).
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public object[] GetFileList(string root)
         {
             ArrayList retfiles = new ArrayList();
@@ -355,6 +360,7 @@ namespace PPCTablet.Client
             return retfiles.ToArray();
         }
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public string[] GetDriveList()
 		{
 			string[] retstr = null;
@@ -396,6 +402,7 @@ namespace PPCTablet.Client
         /// </summary>
         /// <param name="filepath">Full path of the target file</param>
         /// <param name="localdirectory">Full path of the destination folder</param>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public unsafe void DownloadFile(string filepath, string localdirectory)
         {
             this.SendCommandPacket(FT_FETCH_FILE, 0, 0);
@@ -496,6 +503,7 @@ namespace PPCTablet.Client
         /// Instructs the host device to execute a file.
         /// </summary>
         /// <param name="filepath">The target file</param>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void ExecuteFile(string filepath)
         {
             this.SendCommandPacket(FT_EXECUTE_FILE, 0, 0);
@@ -505,9 +513,15 @@ namespace PPCTablet.Client
         public unsafe Image ReadJPEGImage()
         {
             byte numType = 0;            
+            bool exchanging = false;
 
             try
             {
+                // While the file browser holds the session the frame waits, a while only, so that
+                // a stop of the feedback never waits on a browser request that waits on it.
+                Monitor.TryEnter(this, 100, ref exchanging);
+                if (!exchanging)
+                    return null;
                 this.SendCommandPacket(F_GET_FEEDBACK_JPEG, 0, 0);
                     
                 do
@@ -530,7 +544,10 @@ namespace PPCTablet.Client
                     SessionMessenger.Read(buffer);
                     MemoryStream mStream = new MemoryStream(buffer);
                     DateTime start = DateTime.Now;
-                    Bitmap img = new Bitmap(mStream);
+                    // A copy, since a bitmap read from a stream needs the stream for its lifetime.
+                    Bitmap decoded = new Bitmap(mStream);
+                    Bitmap img = new Bitmap(decoded);
+                    decoded.Dispose();
                     TimeSpan renderTime = DateTime.Now - start;
                     mStream.Close();
                     mStream = null;
@@ -560,6 +577,11 @@ namespace PPCTablet.Client
                     myLogin.ShowDialog();
                 }
             }
+            finally
+            {
+                if (exchanging)
+                    Monitor.Exit(this);
+            }
             return null;
         }
 
@@ -582,8 +604,10 @@ namespace PPCTablet.Client
            
             byte[] ready;
 
+            // Locked: the feedback thread and the UI thread both send, and the cipher keeps its
+            // place in the key between bytes.
             if (Global.Encrypted)
-                ready = StreamCrypto.EncryptArray(command);
+                lock (StreamCrypto) ready = StreamCrypto.EncryptArray(command);
             else
                 ready = command;
 

@@ -20,6 +20,7 @@ namespace PPCTablet.Client
 		//Session that will be returned by this Thread
 		private Thread ConnectingThread;
 		private bool RethrowExceptions=true;
+		private Exception ConnectError;
 
 		public SessionConnector(string host,string port,string user,string pass,bool tryconnect)
 		{
@@ -38,6 +39,8 @@ namespace PPCTablet.Client
 				Thread.Sleep(100);
 				if(NewSession!=null)
 					return NewSession;
+				if(ConnectError!=null)
+					throw ConnectError;
 			}
 			RethrowExceptions=false;
 			return null;
@@ -53,9 +56,11 @@ namespace PPCTablet.Client
 				else
 					NewSession=new Session(Host,Int32.Parse(Port),User,Pass);
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
-				//ignore
+				// Handed to the caller while it still waits.
+				if(RethrowExceptions)
+					ConnectError=e;
 			}
 		}
 	}

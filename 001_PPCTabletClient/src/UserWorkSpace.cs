@@ -76,7 +76,9 @@ namespace PPCTablet.Client
             }
             catch (Exception e)
             {
+                // Shown, then passed on: a profile that did not load builds no workspace.
                 MessageBox.Show(e.ToString());
+                throw;
             }
         }
 

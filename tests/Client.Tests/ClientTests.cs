@@ -183,7 +183,12 @@ public class ClientTests : ClientFixture
 	{
 		Ui.Run(delegate
 		{
+			// A profile that does not load shows why and leaves the list up.
+			File.WriteAllText(Path.Combine(Folder, "Broken.profile"), "<workspace");
 			SelectProfile selector = Start();
+			Load(selector, "Broken", delegate { });
+			Assert.StartsWith(": System.Xml.XmlException", Ui.Messages.Single());
+			Assert.Null(Global.ActiveWorkSpace);
 			Ui.Field<CheckBox>(selector, "chkRememberProfile").Checked = true;
 			bool loginShown = false;
 			LoadSample(selector, delegate { loginShown = true; });

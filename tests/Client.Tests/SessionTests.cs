@@ -179,6 +179,9 @@ public class SessionTests : ClientFixture
 			Assert.Equal(1, Global.ActiveWorkSpace.ActiveDesktopIndex);
 			Assert.True(ActiveDesktop.Visible);
 			Assert.False(first.Visible);
+			// A switch to the desktop in force leaves it shown.
+			((PPCTablet.Client.Devices.DesktopSwitch)Find<DesktopButton>(ActiveDesktop, "Keys").ParentDevice).Process("2");
+			Assert.True(ActiveDesktop.Visible);
 		});
 		Host.WaitFor("Tablet_Sensitivity 60 40");
 		Host.WaitFor("Tablet_Rotation 90 0");
@@ -256,6 +259,32 @@ public class SessionTests : ClientFixture
 		Host.WaitFor("FT_EXECUTE_FILE 0 0 C:\\tool.exe");
 		Host.WaitFor("FT_FETCH_FILE 0 0 C:\\docs\\readme.txt");
 		Assert.Equal("bytes of the host's file", File.ReadAllText(Path.Combine(Folder, "Downloads", "readme.txt")));
+	}
+
+	[Fact]
+	public void C14_BrowserAndFramesShareTheConnectionOnOneDesktop()
+	{
+		File.WriteAllText(Path.Combine(Folder, "Both.profile"), "<workspace w=\"240\" h=\"320\"><desktop description=\"Both\">" +
+			"<device type=\"FeedbackDisplay\"><feedbackArea xSensitivity=\"50\" ySensitivity=\"50\" rotation=\"0\" x=\"0\" y=\"0\" w=\"240\" h=\"90\" /></device>" +
+			"<device type=\"RemoteFileSystemBrowser\"><browserArea xSensitivity=\"50\" ySensitivity=\"50\" rotation=\"0\" x=\"0\" y=\"100\" w=\"240\" h=\"150\" /></device>" +
+			"</desktop></workspace>");
+		Ui.Run(delegate
+		{
+			Load(Start(), "Both", delegate(Login login)
+			{
+				FillLogin(login, "127.0.0.1", Host.Port, null, null, true);
+				Ui.Click(login, "btnConnect");
+			});
+			RemoteFileSystemArea browser = ActiveDesktop.Controls.OfType<RemoteFileSystemArea>().Single();
+			ListBox list = Ui.Field<ListBox>(browser, "List");
+			for (int i = 0; i < 20; i++)
+			{
+				browser.Open(0);
+				browser.Open(1);
+				Assert.Equal(new object[] { "..", "docs\\", "tool.exe" }, list.Items.Cast<object>().ToArray());
+			}
+		});
+		Assert.True(Global.TransferSession.FramesNumber > 0);
 	}
 
 	[Fact]

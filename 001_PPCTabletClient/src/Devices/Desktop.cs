@@ -30,6 +30,8 @@ namespace PPCTablet.Client.Devices {
 			foreach(XmlNode cChildNode in cChildNodes){
 				string cChildNodeName=cChildNode.Name;
 				
+				// A comment in the profile is no component.
+				if (cChildNode.NodeType == XmlNodeType.Comment) continue;
 				switch(cChildNodeName){
 					case "keyButton":
 						Components.Add(new KeyButton(cChildNode, this));	
@@ -91,14 +93,15 @@ namespace PPCTablet.Client.Devices {
 			int newDesktopIndex = Convert.ToInt32(mappedValue)-1;
 
 			int oldDesktopIndex =  cWorkSpace.ActiveDesktopIndex;
-			// The new desktop is shown before the old one is hidden. When both indexes are equal,
-			// the desktop ends up invisible.
+			// The new desktop is shown before the old one is hidden; a switch to the desktop in
+			// force hides nothing.
 			cWorkSpace.ActiveDesktopIndex = newDesktopIndex; 
 
 			//Make the new desktop visible.
 			( (Desktop) cWorkSpace.OpenedDesktops[newDesktopIndex]).Visible = true;
 			//Make the old desktop invisible.
-			( (Desktop) cWorkSpace.OpenedDesktops[oldDesktopIndex]).Visible = false;
+			if (oldDesktopIndex != newDesktopIndex)
+				( (Desktop) cWorkSpace.OpenedDesktops[oldDesktopIndex]).Visible = false;
 			( (Desktop) cWorkSpace.OpenedDesktops[newDesktopIndex]).ApplyDesktopSettings();	
 		} //end_method
 	} //end_class

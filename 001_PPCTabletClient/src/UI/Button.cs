@@ -84,12 +84,14 @@ namespace PPCTablet.Client.UI
 			// The image is centred; pure white pixels are drawn transparent.
 			if (LabelImageBitmap != null)
 			{
-				ImageAttributes imageAttributes = new ImageAttributes();
-				imageAttributes.SetColorKey(Color.White, Color.White);
-				e.Graphics.DrawImage(LabelImageBitmap,
-					new Rectangle((width - LabelImageBitmap.Width) / 2, (height - LabelImageBitmap.Height) / 2,
-					LabelImageBitmap.Width, LabelImageBitmap.Height),
-					0, 0, LabelImageBitmap.Width, LabelImageBitmap.Height, GraphicsUnit.Pixel, imageAttributes);
+				using (ImageAttributes imageAttributes = new ImageAttributes())
+				{
+					imageAttributes.SetColorKey(Color.White, Color.White);
+					e.Graphics.DrawImage(LabelImageBitmap,
+						new Rectangle((width - LabelImageBitmap.Width) / 2, (height - LabelImageBitmap.Height) / 2,
+						LabelImageBitmap.Width, LabelImageBitmap.Height),
+						0, 0, LabelImageBitmap.Width, LabelImageBitmap.Height, GraphicsUnit.Pixel, imageAttributes);
+				}
 			}
 
 			if (LabelText.Length > 0)
@@ -97,11 +99,12 @@ namespace PPCTablet.Client.UI
 				// "//" in the label is a line break.
 				string text = LabelText.Replace("//", "\n");
 				SizeF textSize = e.Graphics.MeasureString(text, this.Font);
-				e.Graphics.DrawString(text, this.Font, new SolidBrush(this.ForeColor),
-					(width - textSize.Width) / 2, (height - textSize.Height) / 2);
+				using (SolidBrush brush = new SolidBrush(this.ForeColor))
+					e.Graphics.DrawString(text, this.Font, brush, (width - textSize.Width) / 2, (height - textSize.Height) / 2);
 			}
 
-			e.Graphics.DrawRectangle(new Pen(Color.Gray), 0, 0, width - 1, height - 1);
+			using (Pen outline = new Pen(Color.Gray))
+				e.Graphics.DrawRectangle(outline, 0, 0, width - 1, height - 1);
 			if (Global.CornerBitmap != null)
 				e.Graphics.DrawImage(Global.CornerBitmap, 0, 0);
 

@@ -107,6 +107,7 @@ namespace PPCTablet.Client.UI
 			
 			// Fills inside the one-pixel border, which is drawn afterwards over the edge.
 			bufferimage.FillRectangle(baseBrush,1, 1, width - 2,height - 2);
+			baseBrush.Dispose();
         
     //    Handle LabelText ... if any 
         if (LabelText.Length>0) 
@@ -123,14 +124,18 @@ namespace PPCTablet.Client.UI
 			// as one unit; text wider than the control gets a negative offset and is clipped on
 			// both sides.
 			bufferimage.DrawString(drawLabel, this.Font, textbrush, (width - size.Width) / 2, (height - size.Height) / 2);
+			textbrush.Dispose();
 		}
         
  
 		// Width and height minus one keep the outline inside the client area.
-		bufferimage.DrawRectangle(new Pen(Color.Gray),0,0,width - 1, height - 1);
+		using (Pen outline = new Pen(Color.Gray))
+			bufferimage.DrawRectangle(outline,0,0,width - 1, height - 1);
 		
 		// The finished bitmap is copied in one call so the label does not flicker while drawn.
 		e.Graphics.DrawImage(bufferbitmap,0,0);
+		bufferimage.Dispose();
+		bufferbitmap.Dispose();
 	}
 	
 		/// <summary>

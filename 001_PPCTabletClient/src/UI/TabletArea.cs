@@ -40,7 +40,8 @@ namespace PPCTablet.Client.UI
 			Point last = (Point)CurrentStroke[CurrentStroke.Count - 1];
 			CurrentStroke.Add(new Point(e.X, e.Y));
 			using (Graphics g = CreateGraphics())
-				g.DrawLine(new Pen(Color.Black), last.X, last.Y, e.X, e.Y);
+			using (Pen ink = new Pen(Color.Black))
+				g.DrawLine(ink, last.X, last.Y, e.X, e.Y);
 			((Tablet)ParentDevice).Process(e.X, e.Y, ControlState.Tablet_Move);
 		}
 
@@ -63,10 +64,10 @@ namespace PPCTablet.Client.UI
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			Pen ink = new Pen(Color.Black);
-			foreach (ArrayList stroke in Strokes)
-				for (int i = 1; i < stroke.Count; i++)
-					e.Graphics.DrawLine(ink, (Point)stroke[i - 1], (Point)stroke[i]);
+			using (Pen ink = new Pen(Color.Black))
+				foreach (ArrayList stroke in Strokes)
+					for (int i = 1; i < stroke.Count; i++)
+						e.Graphics.DrawLine(ink, (Point)stroke[i - 1], (Point)stroke[i]);
 		}
 	}
 }
