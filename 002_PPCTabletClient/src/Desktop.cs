@@ -198,6 +198,12 @@ namespace PPCTablet.Client
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
+			// The grid's bitmap and pen go with the desktop.
+			if (disposing)
+			{
+				bmpBackground.Dispose();
+				GridPen.Dispose();
+			}
 			base.Dispose( disposing );
 		}
 
@@ -211,14 +217,16 @@ namespace PPCTablet.Client
 			Graphics graphics = Graphics.FromImage(bmpBackground);
 			int w = Width;
 			int h = Height;
-			graphics.FillRectangle(new SolidBrush(Color.WhiteSmoke), new Rectangle(0, 0, 
-				bmpBackground.Width, bmpBackground.Height));
+			using (SolidBrush brush = new SolidBrush(Color.WhiteSmoke))
+				graphics.FillRectangle(brush, new Rectangle(0, 0, 
+					bmpBackground.Width, bmpBackground.Height));
 
 			for (int y = 0; y < h; y = y + ControlHandle.GridY)
 				graphics.DrawLine(GridPen, 0, y, w, y);
 
 			for (int x = 0; x < w; x = x + ControlHandle.GridX)
 				graphics.DrawLine(GridPen, x, 0, x, h);
+			graphics.Dispose();
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -862,12 +870,16 @@ namespace PPCTablet.Client
 		private void mnuHelp_Click(object sender, System.EventArgs e)
 		{
 			// The selection handle is hidden before the help viewer starts. The startup buffer is
-			// passed zero-filled, and the result is not checked.
+			// passed zero-filled; a started viewer's handles are released.
 			Global.GetActiveDesktop().ControlHandle.Visible = false;
 			byte[] si = new byte[128];
 			ProcessInfo pi = new ProcessInfo();
-			CreateProcess("peghelp.exe", @"file:DesignerHelp.htm", IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, 
-				si, pi);
+			if (CreateProcess("peghelp.exe", @"file:DesignerHelp.htm", IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, 
+				si, pi) != 0)
+			{
+				Utils.CloseHandle(pi.hProcess);
+				Utils.CloseHandle(pi.hThread);
+			}
 		}
 
 		private void mnuAbout_Click(object sender, System.EventArgs e)

@@ -110,6 +110,9 @@ namespace PPCTablet.Client
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
+			// The hardware-key window goes with the dialog.
+			if (disposing && msgWindow != null)
+				msgWindow.Dispose();
 			base.Dispose (disposing);
 		}
 
@@ -792,6 +795,12 @@ namespace PPCTablet.Client
 		
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
+			// Keys are recorded only while recording.
+			if (!IsRecording)
+			{
+				base.OnKeyDown(e);
+				return;
+			}
 			// The modifier flags are kept so Release All and the special keys know which releases
 			// are still owed.
 			if ((int)e.KeyCode == KeyCodes.VK_CONTROL) 
@@ -810,6 +819,11 @@ namespace PPCTablet.Client
 
 		protected override void OnKeyUp(KeyEventArgs e)
 		{
+			if (!IsRecording)
+			{
+				base.OnKeyUp(e);
+				return;
+			}
 			if ((int)e.KeyCode == KeyCodes.VK_CONTROL) 
 			{
 				IsControlDown = false; 
@@ -824,7 +838,7 @@ namespace PPCTablet.Client
 
 			// A latched Alt is released right after the first key that follows it. Alt then x
 			// records: Alt down, x down, x up, Alt up.
-			if (IsAltDown && (e.KeyCode != Keys.Control) && (e.KeyCode != Keys.Shift))
+			if (IsAltDown && (e.KeyCode != Keys.ControlKey) && (e.KeyCode != Keys.ShiftKey))
 			{
 				HandleKeyUp(KeyCodes.VK_MENU);
 				btnAlt.SwitchPressedState();

@@ -703,11 +703,16 @@ namespace PPCTablet.Client
 		}
 
 		/// <summary>
-		/// Every key, modifiers included, is appended to the sequence. The flags only track whether
-		/// Ctrl or Shift is currently held.
+		/// While recording, every key, modifiers included, is appended to the sequence. The flags
+		/// only track whether Ctrl or Shift is currently held.
 		/// </summary>
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
+			if (!this.IsRecording)
+			{
+				base.OnKeyDown(e);
+				return;
+			}
 			if ((int)e.KeyCode==KeyCodes.VK_CONTROL)
 			{
 				this.IsControlDown=true;
@@ -722,6 +727,11 @@ namespace PPCTablet.Client
 
 		protected override void OnKeyUp(KeyEventArgs e)
 		{
+			if (!this.IsRecording)
+			{
+				base.OnKeyUp(e);
+				return;
+			}
 			if ((int)e.KeyCode==KeyCodes.VK_CONTROL)
 			{
 				this.IsControlDown=false;
@@ -735,7 +745,7 @@ namespace PPCTablet.Client
 			// A held Alt ends with the first key-up that is not one of these two codes. Those two
 			// pass through without releasing Alt. The release token is appended after the key's
 			// own FD, and the Alt button's pressed look is switched back.
-			if (this.IsAltDown && (int)e.KeyCode!=131072 && (int)e.KeyCode!=65536)
+			if (this.IsAltDown && (int)e.KeyCode!=KeyCodes.VK_CONTROL && (int)e.KeyCode!=KeyCodes.VK_SHIFT)
 			{
 				this.HandleKeyUp(KeyCodes.VK_MENU);
 				this.IsAltDown=false;

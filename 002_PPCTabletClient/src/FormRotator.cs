@@ -102,8 +102,10 @@ namespace PPCTablet.Client {
 				LoadFormConfigDoc();
 			}
 
-			// Get root xml node.
+			// Get root xml node; a file that did not load positions nothing.
 			XmlNode oRootNode = FormConfigDoc.DocumentElement;
+			if (oRootNode == null)
+				return;
 			
 			// Get child nodes (Designer, Client).
 			XmlNodeList oRootChildNodes = oRootNode.ChildNodes;
@@ -124,8 +126,9 @@ namespace PPCTablet.Client {
 							// Position all components.
 							foreach (XmlNode oControlNode in oSubChildNode.ChildNodes) {
 								// A control element with no matching field throws and stops
-								// positioning the rest.
-								PositionComponent(oControlNode);
+								// positioning the rest; a comment is no control.
+								if (oControlNode.NodeType != XmlNodeType.Comment)
+									PositionComponent(oControlNode);
 							}
 
 							// Exit the loop of modes

@@ -243,28 +243,28 @@ namespace PPCTablet.Client
          // F10
          // 
          this.F10.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Regular);
-         this.F10.Location = new System.Drawing.Point(136, 64);
+         this.F10.Location = new System.Drawing.Point(136, 68);
          this.F10.Size = new System.Drawing.Size(24, 20);
          this.F10.Text = "F10";
          // 
          // F9
          // 
          this.F9.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Regular);
-         this.F9.Location = new System.Drawing.Point(112, 64);
+         this.F9.Location = new System.Drawing.Point(112, 68);
          this.F9.Size = new System.Drawing.Size(24, 20);
          this.F9.Text = "F9";
          // 
          // F8
          // 
          this.F8.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Regular);
-         this.F8.Location = new System.Drawing.Point(88, 64);
+         this.F8.Location = new System.Drawing.Point(88, 68);
          this.F8.Size = new System.Drawing.Size(24, 20);
          this.F8.Text = "F8";
          // 
          // F7
          // 
          this.F7.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Regular);
-         this.F7.Location = new System.Drawing.Point(72, 64);
+         this.F7.Location = new System.Drawing.Point(64, 68);
          this.F7.Size = new System.Drawing.Size(24, 20);
          this.F7.Text = "F7";
          // 
@@ -306,7 +306,7 @@ namespace PPCTablet.Client
          // F1
          // 
          this.F1.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Regular);
-         this.F1.Location = new System.Drawing.Point(72, 48);
+         this.F1.Location = new System.Drawing.Point(64, 48);
          this.F1.Size = new System.Drawing.Size(24, 20);
          this.F1.Text = "F1";
          // 
@@ -346,7 +346,7 @@ namespace PPCTablet.Client
          // F11
          // 
          this.F11.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Regular);
-         this.F11.Location = new System.Drawing.Point(160, 64);
+         this.F11.Location = new System.Drawing.Point(160, 68);
          this.F11.Size = new System.Drawing.Size(24, 20);
          this.F11.Text = "F11";
          // 
@@ -359,7 +359,7 @@ namespace PPCTablet.Client
          // F12
          // 
          this.F12.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Regular);
-         this.F12.Location = new System.Drawing.Point(184, 64);
+         this.F12.Location = new System.Drawing.Point(184, 68);
          this.F12.Size = new System.Drawing.Size(24, 20);
          this.F12.Text = "F12";
          // 

@@ -131,7 +131,18 @@ namespace PPCTablet.Client
 			// Text is empty when nothing is selected, so Edit does nothing then.
 			if (ProfileList.Text != "")
 			{
-				LoadProfileByName(ProfileList.Text);
+				// A profile that does not load has shown why; the list stays.
+				try
+				{
+					LoadProfileByName(ProfileList.Text);
+				}
+				catch (Exception failure)
+				{
+					ShowWaitCursor(false);
+					if (failure is System.Xml.XmlException || failure is IOException)
+						return;
+					throw;
+				}
 
 				//hide this form
 				Hide();
@@ -288,12 +299,11 @@ namespace PPCTablet.Client
 				// one.
 				LoadFromClient = LoadFromClient.Replace(".profile","");
 				Global.ActiveWorkSpace = new UserWorkSpace(LoadFromClient);
+				// The profile is loaded, so the hourglass goes before the desktop takes over.
+				ShowWaitCursor(false);
 				// The active desktop becomes the main form, so the process ends when it closes and
 				// this form is never created.
 				Application.Run(Global.ActiveWorkSpace.OpenedDesktops[Global.ActiveWorkSpace.ActiveDesktopIndex] as Desktop);
-
-				// Only reached after the message loop returns.
-				ShowWaitCursor(false);
 			}
 
 
@@ -358,8 +368,12 @@ namespace PPCTablet.Client
 			// back.
 			byte[] si = new byte[MAXTITLE];
 		
-			// The return value and process info are ignored, so a failed start is silent.
-			CreateProcess("peghelp.exe", "file:DesignerHelp.htm", IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, si, pi);
+			// A failed start is silent; a started viewer's handles are released.
+			if (CreateProcess("peghelp.exe", "file:DesignerHelp.htm", IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, si, pi) != 0)
+			{
+				Utils.CloseHandle(pi.hProcess);
+				Utils.CloseHandle(pi.hThread);
+			}
 
 
 		}

@@ -53,9 +53,9 @@ namespace PPCTablet.Client
 			}
 			catch (Exception e)
 			{
-				// Load errors are shown and swallowed, so the next step runs on an empty document
-				// and will fail on DocumentElement.
+				// Shown, then passed on: a profile that did not load builds no workspace.
 				MessageBox.Show(e.ToString());
+				throw;
 			}
 
 		}

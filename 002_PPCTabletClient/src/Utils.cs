@@ -12,6 +12,10 @@ namespace PPCTablet.Client
 		[DllImport("CoreDll.DLL")]
 		public extern static bool ReleaseMutex(IntPtr hMutex);
 
+		// Releases a handle that CreateProcess handed back.
+		[DllImport("coredll")]
+		public extern static int CloseHandle(IntPtr handle);
+
 		[DllImport ("coredll", SetLastError = true)]
 		public extern static int ShellExecuteEx (SHELLEXECUTEEX ex);
 		/// <summary>

@@ -45,5 +45,10 @@ namespace Microsoft.WindowsCE.Forms
 		protected virtual void WndProc(ref Message m)
 		{
 		}
+
+		// No native window here, so nothing to release.
+		public void Dispose()
+		{
+		}
 	}
 }

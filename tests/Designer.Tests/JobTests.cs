@@ -174,6 +174,10 @@ public class JobTests : DesignerTests
 			EditKeyButton keys = Open<EditKeyButton>();
 			Ui.Click(keys, "btnRecord");
 			Ui.Type(Ui.Field<System.Windows.Forms.Button>(keys, "btnRecord"), Keys.A);
+			// A latched Alt holds through Shift, pressed and released on its own, to the next key.
+			Ui.Click(keys, "btnAlt");
+			Ui.Type(Ui.Field<System.Windows.Forms.Button>(keys, "btnRecord"), Keys.ShiftKey);
+			Ui.Type(Ui.Field<System.Windows.Forms.Button>(keys, "btnRecord"), Keys.B);
 			Ui.Click(keys, "btnRecord");
 			Ui.Click(keys, "Esc");
 			Ui.Field<TextBox>(keys, "txtLabelText").Text = "A";
@@ -181,7 +185,7 @@ public class JobTests : DesignerTests
 
 			Global.ActiveWorkSpace.SaveProfile("Home");
 			XmlDocument saved = Saved(ProfilePath("Home"));
-			Assert.Equal("FC 41 41 FD 41 41 FC 1b 1b FD 1b 1b", saved.SelectSingleNode("//keyButton").Attributes["mappedValue"].Value);
+			Assert.Equal("FC 41 41 FD 41 41 FC 12 12 FC 10 10 FD 10 10 FC 42 42 FD 42 42 FD 12 12 FC 1b 1b FD 1b 1b", saved.SelectSingleNode("//keyButton").Attributes["mappedValue"].Value);
 			Assert.Equal("L", saved.SelectSingleNode("//touchpadButton").Attributes["mappedValue"].Value);
 			Assert.Equal("CLEAR", saved.SelectSingleNode("//tabletButton").Attributes["mappedValue"].Value);
 			Assert.Equal("1", saved.SelectSingleNode("//desktopButton").Attributes["mappedValue"].Value);
@@ -280,13 +284,17 @@ public class JobTests : DesignerTests
 				Ui.Click(form, "btnRecord");
 				// Typed while the Start Recording button keeps the focus: the key goes to the button.
 				Ui.Type(Ui.Field<System.Windows.Forms.Button>(form, "btnRecord"), Keys.B);
+				// A latched Alt holds through Ctrl, pressed and released on its own, to the next key.
+				Ui.Click(form, "btnAlt");
+				Ui.Type(Ui.Field<System.Windows.Forms.Button>(form, "btnRecord"), Keys.ControlKey);
+				Ui.Type(Ui.Field<System.Windows.Forms.Button>(form, "btnRecord"), Keys.C);
 				Ui.Click(form, "btnRecord");
 				Ui.Click(form, "btnOK");
 			};
 			Ui.Click(desktop, "mnuConfigHardwareBUttons");
 			XmlNode node = desktop.DesktopConfig.SelectSingleNode("device[@type='HardwareKeys']");
 			Assert.Equal("193", node.Attributes["keycode"].Value);
-			Assert.Equal("FC 42 42 FD 42 42", node.Attributes["mappedValue"].Value);
+			Assert.Equal("FC 42 42 FD 42 42 FC 12 12 FC 11 11 FD 11 11 FC 43 43 FD 43 43 FD 12 12", node.Attributes["mappedValue"].Value);
 			Assert.Equal("Success: Button 1 assigned successfully.", Ui.Messages.Last());
 
 			Ui.OnDialog = delegate(Form form) { Ui.Click(form, "Unassign"); };

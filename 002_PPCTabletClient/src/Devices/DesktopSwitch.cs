@@ -27,11 +27,12 @@ namespace PPCTablet.Client.Devices
 
             //--- open new desktop ---//
             int oldDesktopIndex = workspace.ActiveDesktopIndex;
-            // The new desktop is shown before the old one is hidden. When both indexes are equal,
-            // the desktop ends up hidden.
+            // The new desktop is shown before the old one is hidden; a switch to the desktop in
+            // force hides nothing.
             workspace.ActiveDesktopIndex = newDesktopIndex;
             ((Desktop)workspace.OpenedDesktops[newDesktopIndex]).Visible = true;
-            ((Desktop)workspace.OpenedDesktops[oldDesktopIndex]).Visible = false;
+            if (oldDesktopIndex != newDesktopIndex)
+                ((Desktop)workspace.OpenedDesktops[oldDesktopIndex]).Visible = false;
         }
 
 

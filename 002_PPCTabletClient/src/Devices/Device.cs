@@ -37,7 +37,9 @@ namespace PPCTablet.Client.Devices
             XmlNodeList compCollection = DeviceConfig.ChildNodes;
             foreach(XmlNode compConfig in compCollection)
             {
-                LoadComponent(compConfig);
+                // A comment in the profile is no component.
+                if (compConfig.NodeType != XmlNodeType.Comment)
+                    LoadComponent(compConfig);
             }
         }
 
@@ -80,8 +82,8 @@ namespace PPCTablet.Client.Devices
                     Components.Add(new FileSystemArea(compConfig, this));
                     break;
                 default:
-                    // Comments, whitespace or text nodes in the device XML also land here, because
-                    // they are child nodes with names such as "#comment".
+                    // Text nodes in the device XML also land here, because they are child nodes
+                    // with names such as "#text".
                     string strMessage = "Component type " + compConfig.Name + " is not supported.\nPlease modify your configuration file.";
                     throw new ApplicationException(strMessage);
             }

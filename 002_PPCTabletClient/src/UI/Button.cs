@@ -73,10 +73,16 @@ namespace PPCTablet.Client.UI
         }
         /// <summary>
         /// Uses the LabelImage field for the empty check but the parameter for the file name, so
-        /// callers set LabelImage first. A failed load keeps the previous bitmap.
+        /// callers set LabelImage first. The previous bitmap is released; a failed load leaves none.
         /// </summary>
         private void LoadLabelImage(string imageFileName)
         {
+            if (LabelImageBitmap != null)
+            {
+                LabelImageBitmap.Dispose();
+                LabelImageBitmap = null;
+            }
+
             //--- if image file name is empty, the button should have no image ---//
             if (LabelImage == "")
             {
@@ -159,6 +165,7 @@ namespace PPCTablet.Client.UI
                     new Rectangle(leftImage, topImage, imageW, imageH),
                     0, 0, imageW, imageH,
                     GraphicsUnit.Pixel, imageAttributes);
+                imageAttributes.Dispose();
             }
 
 
@@ -167,12 +174,14 @@ namespace PPCTablet.Client.UI
                 // "//" in the label text is a line break, e.g. "Ctrl//Alt" is drawn on two lines.
                 string text = this.LabelText.Replace("//", "\n");
                 SizeF textSize = e.Graphics.MeasureString(text, this.Font);
-                e.Graphics.DrawString(text, this.Font, new SolidBrush(this.ForeColor),
-                    (clientSizeW - textSize.Width) / 2, (clientSizeH - textSize.Height) / 2);
+                using (SolidBrush brush = new SolidBrush(this.ForeColor))
+                    e.Graphics.DrawString(text, this.Font, brush,
+                        (clientSizeW - textSize.Width) / 2, (clientSizeH - textSize.Height) / 2);
             }
 
             //--- draw outline and corners ---//
-            e.Graphics.DrawRectangle(new Pen(Color.Gray), 0, 0, clientSizeW - 1, clientSizeH - 1);
+            using (Pen outline = new Pen(Color.Gray))
+                e.Graphics.DrawRectangle(outline, 0, 0, clientSizeW - 1, clientSizeH - 1);
             if (Global.CornerBitmap != null)
             {
                 // Changes a pixel of the shared bitmap to this button's back colour, so the corner
@@ -186,8 +195,9 @@ namespace PPCTablet.Client.UI
             {
                 string markText = "?";
                 SizeF textSize = e.Graphics.MeasureString(markText, Font);
-                e.Graphics.DrawString(markText, this.Font, new SolidBrush(Color.Red),
-                    2, 0);
+                using (SolidBrush mark = new SolidBrush(Color.Red))
+                    e.Graphics.DrawString(markText, this.Font, mark,
+                        2, 0);
             }
 
             //--- need to call the base version in all overrides ---//

@@ -112,6 +112,7 @@ namespace PPCTablet.Client.UI
 
             ParentDevice.Components.Remove(this);
             this.Parent.Controls.Remove(this);
+            this.Dispose();
         }
 
         /// <summary>

@@ -59,11 +59,13 @@ namespace PPCTablet.Client.UI
         protected override void OnPaint(PaintEventArgs e)
         {
             SizeF textSize = e.Graphics.MeasureString(this.Text, this.Font);
-            e.Graphics.DrawString(this.Text, this.Font, new SolidBrush(Color.Gray),
-                3, 3);
+            using (SolidBrush brush = new SolidBrush(Color.Gray))
+                e.Graphics.DrawString(this.Text, this.Font, brush,
+                    3, 3);
 
-            e.Graphics.DrawRectangle(new Pen(Color.Gray), 0, 0,
-                this.ClientSize.Width - 1, this.ClientSize.Height - 1);
+            using (Pen outline = new Pen(Color.Gray))
+                e.Graphics.DrawRectangle(outline, 0, 0,
+                    this.ClientSize.Width - 1, this.ClientSize.Height - 1);
         }
     }
 }

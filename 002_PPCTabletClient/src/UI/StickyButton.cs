@@ -67,14 +67,16 @@ namespace PPCTablet.Client.UI
 			Rectangle r=new Rectangle(0,0,this.Width,this.Height);
 
 			// Fill the button rectangle with the background color.
-			e.Graphics.FillRectangle(new SolidBrush(this.BackColor), r);
+			using (SolidBrush back = new SolidBrush(this.BackColor))
+				e.Graphics.FillRectangle(back, r);
 
 			// Shrunk by one so the right and bottom border lines fall inside the control.
 			r.Width=r.Width-1;
 			r.Height=r.Height-1;
 
 			// Draw button border lines.
-			e.Graphics.DrawRectangle(new Pen(SystemColors.ControlText), r);
+			using (Pen border = new Pen(SystemColors.ControlText))
+				e.Graphics.DrawRectangle(border, r);
 			
 			// Draw the string into the Button rectangle.
 			SizeF s=e.Graphics.MeasureString(this.Text, this.Font);
@@ -89,7 +91,8 @@ namespace PPCTablet.Client.UI
 			float startx=hmid-textwidth/2;
 			float starty=vmid-textheight/2;
 
-			e.Graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor),startx,starty);
+			using (SolidBrush text = new SolidBrush(this.ForeColor))
+				e.Graphics.DrawString(this.Text, this.Font, text,startx,starty);
 		}
 	}
 }
