@@ -148,10 +148,7 @@ namespace PPCTablet.Client
     public static int VK_LSHIFT         = 0xA0;
     public static int VK_RSHIFT         = 0xA1;
     public static int VK_LCONTROL       = 0xA2;
-    /// <summary>
-    /// Right control key, spelled as declared; callers refer to it by this name.
-    /// </summary>
-    public static int VK_RONTROL        = 0xA3;
+    public static int VK_RCONTROL       = 0xA3;
     public static int VK_LMENU          = 0xA4;
     public static int VK_RMENU          = 0xA5;
 

@@ -564,9 +564,9 @@ namespace PPCTablet.Client
 				d5/=3;
 				d1-=d1+++d2+++d3+++d4---5;
 
-				int omchar=bpass[i];
-				omchar^=d1^d2^d3^d4;
-				bpass[i]=(byte)omchar;
+				int plainByte=bpass[i];
+				plainByte^=d1^d2^d3^d4;
+				bpass[i]=(byte)plainByte;
 
 				d3+=79+(d2++)+d5;
 			}
@@ -595,9 +595,9 @@ namespace PPCTablet.Client
 				d5/=3;
 				d1-=d1+++d2+++d3+++d4---5;
 
-				int ccchar=bpass[i];
-				ccchar^=d1^d2^d3^d4;
-				bpass[i]=(byte)ccchar;
+				int cipherByte=bpass[i];
+				cipherByte^=d1^d2^d3^d4;
+				bpass[i]=(byte)cipherByte;
 
 				d3+=79+(d2++)+d5;
 			}

@@ -131,14 +131,14 @@ namespace PPCTablet.Client
 					chkRememberProfile.Enabled = false;
 					// The button caption is kept so it can be restored after the synchronous load
 					// below.
-					string TestString = btnOK.Text;
+					string savedCaption = btnOK.Text;
 					btnOK.Text = "Auto-loading...";
 					ProfileList.Text = this.AutoLoadProfileName;
 					// Lets the disabled controls and "Auto-loading..." caption repaint before the
 					// blocking load starts.
 					Application.DoEvents();
 					LoadSelectedProfile(null,null);
-					btnOK.Text = TestString;
+					btnOK.Text = savedCaption;
 					btnOK.Enabled = true;
 					chkRememberProfile.Enabled = true;
 

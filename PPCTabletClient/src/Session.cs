@@ -648,14 +648,14 @@ namespace PPCTablet.Client
         public double PercentsComplete;
         public double SecondsLeft;
         public int BytesTotal;
-        public int BytestLeft;
+        public int BytesLeft;
 
         public StatusUpdateArgs(double p, double s, int t, int l)
         {
             PercentsComplete = p;
             SecondsLeft = s;
             BytesTotal = t;
-            BytestLeft = l;
+            BytesLeft = l;
         }
     }
 

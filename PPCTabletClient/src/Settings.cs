@@ -289,21 +289,21 @@ namespace PPCTablet.Client
             {
                 Device device = (Device)active_desktop.Devices[i];
 
-                if ((string)device.DeviceConfig.Attributes["type"].Value
+                if (device.DeviceConfig.Attributes["type"].Value
                     == "Tablet")
                 {
-                    Tablet test = (Tablet)device;
-                    test.SetOptions(
+                    Tablet tablet = (Tablet)device;
+                    tablet.SetOptions(
                         this.SensitivityX_tablet_trackBar1.Value,
                         this.SensitivityY_tablet_trackBar2.Value,
                         this.Tablet_Rotation.SelectedIndex * 90);
 
                 }
-                if ((string)device.DeviceConfig.Attributes["type"].Value
+                if (device.DeviceConfig.Attributes["type"].Value
                     == "Touchpad")
                 {
-                    Touchpad test = (Touchpad)device;
-                    test.SetOptions(
+                    Touchpad touchpad = (Touchpad)device;
+                    touchpad.SetOptions(
                         this.SensitivityX_touchpad_trackBar4.Value,
                         this.SensitivityY_touchpad_trackBar3.Value,
                         this.Touchpad_Rotation.SelectedIndex*90);

@@ -51,7 +51,7 @@ namespace PPCTablet.Client
 		private System.Windows.Forms.MenuItem mnuHelp;
 		private System.Windows.Forms.MenuItem mnuAbout;
 		private System.Windows.Forms.MenuItem mnuSwitchDesktop;
-		private System.Windows.Forms.MenuItem mnuConfigHardwareBUttons;
+		private System.Windows.Forms.MenuItem mnuConfigHardwareButtons;
 		private System.Windows.Forms.MenuItem mnuAddScrollArea;
 		private System.Windows.Forms.MenuItem menuItem6;
 		private System.Windows.Forms.MenuItem menuItem8;
@@ -276,7 +276,7 @@ namespace PPCTablet.Client
 			this.mnuAddTabletArea = new System.Windows.Forms.MenuItem();
 			this.mnuAddScrollArea = new System.Windows.Forms.MenuItem();
 			this.mnuAddDesktopButton = new System.Windows.Forms.MenuItem();
-			this.mnuConfigHardwareBUttons = new System.Windows.Forms.MenuItem();
+			this.mnuConfigHardwareButtons = new System.Windows.Forms.MenuItem();
 			this.menuItem5 = new System.Windows.Forms.MenuItem();
 			this.mnuEditComponent = new System.Windows.Forms.MenuItem();
 			this.menuItem19 = new System.Windows.Forms.MenuItem();
@@ -398,7 +398,7 @@ namespace PPCTablet.Client
 			this.mnuComponent.MenuItems.Add(this.menuItem8);
 			this.mnuComponent.MenuItems.Add(this.mnuAddScrollArea);
 			this.mnuComponent.MenuItems.Add(this.mnuAddDesktopButton);
-			this.mnuComponent.MenuItems.Add(this.mnuConfigHardwareBUttons);
+			this.mnuComponent.MenuItems.Add(this.mnuConfigHardwareButtons);
 			this.mnuComponent.MenuItems.Add(this.menuItem5);
 			this.mnuComponent.MenuItems.Add(this.mnuEditComponent);
 			this.mnuComponent.MenuItems.Add(this.menuItem19);
@@ -458,10 +458,10 @@ namespace PPCTablet.Client
 			this.mnuAddDesktopButton.Text = "Add Desktop Switch";
 			this.mnuAddDesktopButton.Click += new System.EventHandler(this.mnuAddDesktopButton_Click);
 			// 
-			// mnuConfigHardwareBUttons
+			// mnuConfigHardwareButtons
 			// 
-			this.mnuConfigHardwareBUttons.Text = "Configure Hardware Buttons";
-			this.mnuConfigHardwareBUttons.Click += new System.EventHandler(this.mnuConfigHardwareBUttons_Click);
+			this.mnuConfigHardwareButtons.Text = "Configure Hardware Buttons";
+			this.mnuConfigHardwareButtons.Click += new System.EventHandler(this.mnuConfigHardwareButtons_Click);
 			// 
 			// menuItem5
 			// 
@@ -526,8 +526,8 @@ namespace PPCTablet.Client
 
 		private void mnuEditDesktop_Click(object sender, System.EventArgs e)
 		{
-			EditDesktop id = new EditDesktop(false);
-			id.ShowDialog();
+			EditDesktop editDesktop = new EditDesktop(false);
+			editDesktop.ShowDialog();
 			// ShowDialog blocks until the edit is done, so the grid is redrawn with the new
 			// spacing.
 			UpdateBackgroundGrid();
@@ -888,7 +888,7 @@ namespace PPCTablet.Client
 			aboutForm.Show();
 		}
 
-		private void mnuConfigHardwareBUttons_Click(object sender, System.EventArgs e)
+		private void mnuConfigHardwareButtons_Click(object sender, System.EventArgs e)
 		{
 			EditHardwareButton ehb = new EditHardwareButton();
 			ehb.ShowDialog();

@@ -361,12 +361,12 @@ namespace PPCTablet.Client
 
 		private void mnuHelp_Click(object sender, System.EventArgs e)
 		{
-			const int MAXTITLE = 128;
+			const int STARTUPINFO_SIZE = 128;
 
 			ProcessInfo pi = new ProcessInfo();
 			// Zero-filled buffer passed as the startup-info argument; its contents are never read
 			// back.
-			byte[] si = new byte[MAXTITLE];
+			byte[] si = new byte[STARTUPINFO_SIZE];
 		
 			// A failed start is silent; a started viewer's handles are released.
 			if (CreateProcess("peghelp.exe", "file:DesignerHelp.htm", IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, si, pi) != 0)

@@ -71,15 +71,15 @@ namespace PPCTablet.Client
 		private void LoadCoordinate()
 		{
 			//the root node
-			XmlNode national      = UserProfile.DocumentElement;
+			XmlNode root      = UserProfile.DocumentElement;
 
 
 
 
 			// The root element must carry integer "w" and "h" attributes; a missing one throws a
 			// NullReferenceException.
-			this.ReferenceWidth   = Convert.ToInt32(national.Attributes["w"].Value);
-			this.ReferenceHeight  = Convert.ToInt32(national.Attributes["h"].Value);
+			this.ReferenceWidth   = Convert.ToInt32(root.Attributes["w"].Value);
+			this.ReferenceHeight  = Convert.ToInt32(root.Attributes["h"].Value);
 
 			Coordinate.SetParameters(ReferenceWidth, ReferenceHeight);
 		}
@@ -87,11 +87,11 @@ namespace PPCTablet.Client
 		private void LoadDesktops()
 		{
 			//the root node
-			XmlNode    national      = UserProfile.DocumentElement;
+			XmlNode    root      = UserProfile.DocumentElement;
 
 			// Every child node of the root becomes a desktop, in document order, with its position
 			// as the index.
-			XmlNodeList allDesktopNodes     = national.ChildNodes;
+			XmlNodeList allDesktopNodes     = root.ChildNodes;
 			int i = 0;
 			foreach (XmlNode desktopConfig in allDesktopNodes)
 			{
@@ -112,11 +112,11 @@ namespace PPCTablet.Client
 		private Desktop LoadDesktop(XmlNode desktopConfig, int desktopIndex)
 		{
 			// this is a Desktop object
-			Desktop newObj = new Desktop(desktopConfig, this, desktopIndex);
+			Desktop desktop = new Desktop(desktopConfig, this, desktopIndex);
 
-			OpenedDesktops.Add(newObj);
+			OpenedDesktops.Add(desktop);
 						
-			return newObj;
+			return desktop;
 		}
 
 
@@ -151,10 +151,8 @@ namespace PPCTablet.Client
 			Global.IsProfileDirty = true;
 
 			//create a new Desktop object and store it
-			int newDesktopIndex = OpenedDesktops.Count - 1 + 1;
-			Desktop newObj = LoadDesktop(desktopNode, newDesktopIndex);
-
-			return newObj;
+			int newDesktopIndex = OpenedDesktops.Count;
+			return LoadDesktop(desktopNode, newDesktopIndex);
 
 		}
 

@@ -291,14 +291,14 @@ public class JobTests : DesignerTests
 				Ui.Click(form, "btnRecord");
 				Ui.Click(form, "btnOK");
 			};
-			Ui.Click(desktop, "mnuConfigHardwareBUttons");
+			Ui.Click(desktop, "mnuConfigHardwareButtons");
 			XmlNode node = desktop.DesktopConfig.SelectSingleNode("device[@type='HardwareKeys']");
 			Assert.Equal("193", node.Attributes["keycode"].Value);
 			Assert.Equal("FC 42 42 FD 42 42 FC 12 12 FC 11 11 FD 11 11 FC 43 43 FD 43 43 FD 12 12", node.Attributes["mappedValue"].Value);
 			Assert.Equal("Success: Button 1 assigned successfully.", Ui.Messages.Last());
 
 			Ui.OnDialog = delegate(Form form) { Ui.Click(form, "Unassign"); };
-			Ui.Click(desktop, "mnuConfigHardwareBUttons");
+			Ui.Click(desktop, "mnuConfigHardwareButtons");
 			Assert.Null(desktop.DesktopConfig.SelectSingleNode("device[@type='HardwareKeys']"));
 		});
 	}
