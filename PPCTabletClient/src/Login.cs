@@ -414,7 +414,7 @@ namespace PPCTablet.Client
 
 			for(int i=0;i<HostsConfigInfo.Hosts.Count;i++)
 			{
-				comboHosts.Items.Add((HostsInfo.HostInfo)HostsConfigInfo.Hosts[i]);
+				comboHosts.Items.Add(HostsConfigInfo.Hosts[i]);
 			}
 			// Set default values from the last host
 			if(HostsConfigInfo.Hosts.Count>0)
@@ -658,7 +658,7 @@ namespace PPCTablet.Client
 					Global.ActiveWorkSpace.OpenedSessions[0]=session;
 				}
 				Global.ActiveWorkSpace.ActiveSessionIndex=0;
-				Desktop desktop=(Desktop)(Global.ActiveWorkSpace.OpenedDesktops[Global.ActiveWorkSpace.ActiveDesktopIndex]);
+				Desktop desktop=(Desktop)Global.ActiveWorkSpace.OpenedDesktops[Global.ActiveWorkSpace.ActiveDesktopIndex];
 				desktop.ApplyDesktopSettings();
 				Global.TransferSession=session;
 				

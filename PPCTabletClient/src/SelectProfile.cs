@@ -89,19 +89,12 @@ namespace PPCTablet.Client
 		{
 			Global.KeepLoading = true;
 
-			string ApplicationDirectory;
 			// The folder is derived from the executing assembly only when not already set, so a
 			// preset value takes precedence.
 			if ( (Global.AppFolder == null) || (Global.AppFolder == ""))
 			{
-				ApplicationDirectory = 
+				Global.AppFolder = 
 					Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location); 
-
-				Global.AppFolder = ApplicationDirectory;
-			}
-			else
-			{
-				ApplicationDirectory = Global.AppFolder;
 			}
 
 			// Default trial length; the licence check overwrites this with the computed value.
@@ -191,8 +184,8 @@ namespace PPCTablet.Client
 
 				// Missing config, a missing attribute or a non-boolean value throws and is
 				// swallowed, leaving autoload off.
-				bool autoLoad = bool.Parse(((XmlNode)((XmlNode)doc.DocumentElement).Attributes["autoload"]).Value);
-				string autoLoadProfile = ((XmlNode)((XmlNode)doc.DocumentElement).Attributes["autoloadprofile"]).Value;
+				bool autoLoad = bool.Parse(doc.DocumentElement.Attributes["autoload"].Value);
+				string autoLoadProfile = doc.DocumentElement.Attributes["autoloadprofile"].Value;
 
 				isAutoLoading = autoLoad;
 				AutoLoadProfileName = autoLoadProfile;
@@ -217,8 +210,8 @@ namespace PPCTablet.Client
 			{
 				doc.Load(strConfigPath);
 
-				((XmlNode)((XmlNode)doc.DocumentElement).Attributes["autoload"]).Value = chkRememberProfile.Checked.ToString();
-				((XmlNode)((XmlNode)doc.DocumentElement).Attributes["autoloadprofile"]).Value = ((object)ProfileList.SelectedItem) as string;
+				doc.DocumentElement.Attributes["autoload"].Value = chkRememberProfile.Checked.ToString();
+				doc.DocumentElement.Attributes["autoloadprofile"].Value = ProfileList.SelectedItem as string;
 				doc.Save(strConfigPath);
 
 			}
@@ -275,12 +268,12 @@ namespace PPCTablet.Client
 				{
 					doc.Load(strConfigPath);
 
-					((XmlNode)((XmlNode)doc.DocumentElement).Attributes["autoload"]).Value = chkRememberProfile.Checked.ToString();
+					doc.DocumentElement.Attributes["autoload"].Value = chkRememberProfile.Checked.ToString();
 					// The remembered profile name is only overwritten while autoload is on, so
 					// unticking keeps the previous name on disk.
 					if (chkRememberProfile.Checked)
 					{
-						((XmlNode)((XmlNode)doc.DocumentElement).Attributes["autoloadprofile"]).Value = ProfileList.SelectedItem.ToString();
+						doc.DocumentElement.Attributes["autoloadprofile"].Value = ProfileList.SelectedItem.ToString();
 					}
 					
 					// Save the changes to the XML file.

@@ -48,12 +48,12 @@ namespace PPCTablet.Client
             {
                 Device device = (Device)active_desktop.Devices[i];
 
-                if ((string)device.DeviceConfig.Attributes["type"].Value
+                if (device.DeviceConfig.Attributes["type"].Value
                     == "Tablet")
                 {
                     thisTablet = (Tablet)device;
                 }
-                if ((string)device.DeviceConfig.Attributes["type"].Value
+                if (device.DeviceConfig.Attributes["type"].Value
                     == "Touchpad")
                 {
                     thisTouchpad = (Touchpad)device;
@@ -67,8 +67,8 @@ namespace PPCTablet.Client
                 
                 int degree = i*90;
 
-                Tablet_Rotation.Items.Add((Object)degree);
-                Touchpad_Rotation.Items.Add((Object)degree);
+                Tablet_Rotation.Items.Add(degree);
+                Touchpad_Rotation.Items.Add(degree);
             }
 
             if (thisTablet == null)

@@ -67,7 +67,7 @@ namespace PPCTablet.Client
 		public byte[] DecryptArray(byte[] bytes)
 		{
 			InternalState = 0;
-			if ((byte)InternalMode == (byte)0)
+			if (InternalMode == StreamCryptoServiceMode.Encrypt)
 			{
 				throw(new System.Exception("Decrypt in encrypt mode"));
 			}

@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 
 using PPCTablet.Client.UI;
 using PPCTablet.Client.Devices;
+using PPCTablet.Client.HWKeys;
 using Microsoft.WindowsCE.Forms;
 
 namespace PPCTablet.Client
@@ -673,8 +674,7 @@ namespace PPCTablet.Client
 			{
 				XmlNode node = (XmlNode)configTemp[i];
 				string keycode = node.Attributes["keycode"].Value;
-				string mapVal = node.Attributes["mappedValue"].Value;
-				if (Int32.Parse(keycode) == keyIndex + 193) 
+				if (Int32.Parse(keycode) == keyIndex + (int)StandardHardwareButtons.Button1) 
 					configTemp.RemoveAt(i);
 			}
 
@@ -685,7 +685,7 @@ namespace PPCTablet.Client
 			map_attribute.Value = mappedValue;
 			// This must match the keycode comparison above; otherwise an older mapping for the
 			// same key is kept beside the new one.
-			keycode_attribute.Value = (keyIndex + 193).ToString();
+			keycode_attribute.Value = (keyIndex + (int)StandardHardwareButtons.Button1).ToString();
 			type_attribute.Value = "HardwareKeys";
 			element.Attributes.Append(type_attribute);
 			element.Attributes.Append(map_attribute);
@@ -711,7 +711,6 @@ namespace PPCTablet.Client
 		{
 			ArrayList configTemp = new ArrayList();
 
-			XmlDocument doc = DesktopConfig.OwnerDocument;
 			foreach (XmlNode node in DesktopConfig)
 				if (node.Attributes["type"].Value == "HardwareKeys") configTemp.Add(node);
 			foreach (XmlNode node in configTemp)
@@ -721,8 +720,7 @@ namespace PPCTablet.Client
 			{
 				XmlNode node = (XmlNode)configTemp[i];
 				string keycode = node.Attributes["keycode"].Value;
-				string mapVal = node.Attributes["mappedValue"].Value;
-				if (Int32.Parse(keycode) == keyIndex + 193) 
+				if (Int32.Parse(keycode) == keyIndex + (int)StandardHardwareButtons.Button1) 
 					configTemp.RemoveAt(i);
 			}
 
@@ -744,8 +742,7 @@ namespace PPCTablet.Client
 			newDevice.Attributes.Append(attr);
 			DesktopConfig.AppendChild(newDevice);
 			Global.IsProfileDirty = true;
-			Device d = LoadDevice(newDevice);
-			return d;
+			return LoadDevice(newDevice);
 		}
 
 		private void mnuAddKeyButton_Click(object sender, System.EventArgs e)

@@ -45,9 +45,9 @@ namespace PPCTablet.Client
 				//
 				InitializeComponent();
 				UserWorkSpace wspace = Global.ActiveWorkSpace;
-				Desktop deskObj = ((Desktop)wspace.OpenedDesktops[wspace.ActiveDesktopIndex]); 
+				Desktop deskObj = (Desktop)wspace.OpenedDesktops[wspace.ActiveDesktopIndex]; 
 
-				this.TargetComponent = ((UI.Button)(deskObj.ControlHandle.MappedControl));
+				this.TargetComponent = (UI.Button)deskObj.ControlHandle.MappedControl;
 				this.txtLeft.Text = this.TargetComponent.Left.ToString();
 				this.txtTop.Text = this.TargetComponent.Top.ToString();
 				this.txtWidth.Text = this.TargetComponent.Width.ToString();

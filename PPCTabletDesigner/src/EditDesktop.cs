@@ -38,7 +38,7 @@ namespace PPCTablet.Client
 			InitializeComponent();
 
 			UserWorkSpace wspace = Global.ActiveWorkSpace;
-			TargetDesktop = ((Desktop)wspace.OpenedDesktops[wspace.ActiveDesktopIndex]); 
+			TargetDesktop = (Desktop)wspace.OpenedDesktops[wspace.ActiveDesktopIndex]; 
 
 			this.txtDescription.Text = TargetDesktop.Description;
 			this.txtXGrid.Text  = TargetDesktop.ControlHandle.GridX.ToString();

@@ -84,8 +84,8 @@ namespace PPCTablet.Client
                 // KeyButton. Any exception in this block is swallowed. The finally block still
                 // clears the wait cursor.
                 UserWorkSpace CurrentUserWorkSpace=Global.ActiveWorkSpace;
-                Desktop CurrentDesktop=(Desktop)(CurrentUserWorkSpace.OpenedDesktops[CurrentUserWorkSpace.ActiveDesktopIndex]);
-                TargetComponent=(KeyButton)(CurrentDesktop.ControlHandle.MappedControl);
+                Desktop CurrentDesktop=(Desktop)CurrentUserWorkSpace.OpenedDesktops[CurrentUserWorkSpace.ActiveDesktopIndex];
+                TargetComponent=(KeyButton)CurrentDesktop.ControlHandle.MappedControl;
             
                 // Fields show the button's current on-screen values. Save converts them back
                 // through the reverse scaling.

@@ -52,10 +52,9 @@ namespace PPCTablet.Client {
 			// this assignment throw.
 			trbXSensitivity.Value =TargetComponent.XSensitivity;
 			trbYSensitivity.Value = TargetComponent.YSensitivity;
-			int nRotation = TargetComponent.Rotation;
 			// The stored rotation is shown as text. It matches a list item only for 0, 90, 180 or
 			// 270.
-			selRotation.Text = nRotation.ToString();
+			selRotation.Text = TargetComponent.Rotation.ToString();
 
 			// When a new area is being added, Cancel is hidden and the dialog can only be left
 			// through OK.

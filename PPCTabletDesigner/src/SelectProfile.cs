@@ -93,7 +93,7 @@ namespace PPCTablet.Client
 		{
 			string foldername;
 
-			// The folder is worked out once from the assembly's CodeBase and cached in
+			// The folder is worked out once from the assembly's location and cached in
 			// Global.AppFolder; both this method and Main do this, whichever runs first.
 			if (Global.AppFolder == null  || Global.AppFolder == "")
 			{
@@ -272,7 +272,6 @@ namespace PPCTablet.Client
 
 		static void Main(string[] args) 
 		{
-			string foldername;
 			if (args.Length >= 1)
 			{
 				// The mutex is created and held whenever a file argument is given; its handle
@@ -281,12 +280,7 @@ namespace PPCTablet.Client
 		
 				if (Global.AppFolder == null  || Global.AppFolder == "")
 				{
-					foldername = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-					Global.AppFolder = foldername;
-				}
-				else
-				{
-					foldername = Global.AppFolder;
+					Global.AppFolder = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 				}
 
 
@@ -312,7 +306,7 @@ namespace PPCTablet.Client
 				LoadFromClient = null;
 
 				SelectProfile form = new SelectProfile();
-				Application.Run((System.Windows.Forms.Form)form);
+				Application.Run(form);
 			}
 
 

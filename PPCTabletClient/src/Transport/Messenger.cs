@@ -39,7 +39,7 @@ namespace PPCTablet.Client.Transport
 				int remaining_data=data.Length;
 				while(remaining_data>0)
 				{
-					int data_in=(int)networkStream.Read(buff,0,remaining_data);
+					int data_in=networkStream.Read(buff,0,remaining_data);
 					if(data_in==0)
 						throw new IOException("Connection closed");
 					for (int i=0; i<data_in; i++)

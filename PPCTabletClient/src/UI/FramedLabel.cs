@@ -51,12 +51,12 @@ namespace PPCTablet.Client.UI
 			XmlAttributeCollection attributes = CompConfig.Attributes;
 			
 			// Each of these attributes must be present in the config node, or the indexer returns
-			// null and the cast node dereference throws.
-			LabelText = ((XmlNode)attributes["labelText"]).Value;
+			// null and reading its Value throws.
+			LabelText = attributes["labelText"].Value;
 			
-			LabelImage = ((XmlNode) attributes["labelImage"]).Value;
+			LabelImage = attributes["labelImage"].Value;
 			
-			MappedValue = ((XmlNode) attributes["mappedValue"]).Value;
+			MappedValue = attributes["mappedValue"].Value;
 			
 			Pressed = false;
 	

@@ -27,9 +27,7 @@ namespace PPCTablet.Client.UI
 
         void TouchpadArea_MouseMove(object sender, MouseEventArgs e)
         {
-            Touchpad l_touchpad = (Touchpad)ParentDevice;
-
-            l_touchpad.Process(e.X, e.Y, ControlState.Mouse_Move);
+            ((Touchpad)ParentDevice).Process(e.X, e.Y, ControlState.Mouse_Move);
         }
 
         /// <summary>

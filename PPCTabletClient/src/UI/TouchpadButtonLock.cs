@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Xml;
 using PPCTablet.Client.Devices;
-using System.Diagnostics;
 
 namespace PPCTablet.Client.UI
 {
@@ -24,7 +23,7 @@ namespace PPCTablet.Client.UI
 
         void TouchpadButtonLock_Click(object sender, EventArgs e)
         {
-            Touchpad tp = ((Touchpad)ParentDevice);
+            Touchpad tp = (Touchpad)ParentDevice;
 
             // Pressed was already flipped in OnMouseDown, so true here means this tap locked the
             // button.
@@ -52,7 +51,7 @@ namespace PPCTablet.Client.UI
         /// </summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            Pressed = (Pressed) ? false : true;
+            Pressed = !Pressed;
             Invalidate();
         }
 

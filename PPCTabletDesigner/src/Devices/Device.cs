@@ -208,8 +208,7 @@ namespace PPCTablet.Client.Devices
             DeviceConfig.AppendChild(newComp);
             Global.IsProfileDirty = true;
 
-            Component comp = LoadComponent(newComp);
-            return comp;
+            return LoadComponent(newComp);
         }
 
     }

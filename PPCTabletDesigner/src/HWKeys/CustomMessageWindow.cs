@@ -8,7 +8,7 @@ namespace PPCTablet.Client.HWKeys {
 	public class CustomMessageWindow : MessageWindow {
 
 		private EditHardwareButton Sender;
-		public const int WM_HOTKEY = (int)0x312; // Specified in Win32's 'WinUser.h'
+		public const int WM_HOTKEY = 0x312; // Specified in Win32's 'WinUser.h'
 
 		/// <summary>
 		/// Default constructor.

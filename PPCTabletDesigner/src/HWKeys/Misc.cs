@@ -20,7 +20,7 @@ namespace PPCTablet.Client.HWKeys
       /// </summary>
       public static void RegisterRecordKey(IntPtr hWnd)
       {
-         for (int keyCounter = 0; keyCounter < (int)HWKeys.Length; keyCounter++)
+         for (int keyCounter = 0; keyCounter < HWKeys.Length; keyCounter++)
          {
 
             // Released first so the registration below can take the key.

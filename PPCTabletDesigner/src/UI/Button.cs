@@ -194,7 +194,6 @@ namespace PPCTablet.Client.UI
             if (this.MappedValue == "")
             {
                 string markText = "?";
-                SizeF textSize = e.Graphics.MeasureString(markText, Font);
                 using (SolidBrush mark = new SolidBrush(Color.Red))
                     e.Graphics.DrawString(markText, this.Font, mark,
                         2, 0);

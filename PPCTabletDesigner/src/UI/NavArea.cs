@@ -58,7 +58,6 @@ namespace PPCTablet.Client.UI
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
-            SizeF textSize = e.Graphics.MeasureString(this.Text, this.Font);
             using (SolidBrush brush = new SolidBrush(Color.Gray))
                 e.Graphics.DrawString(this.Text, this.Font, brush,
                     3, 3);
