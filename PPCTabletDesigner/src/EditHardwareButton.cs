@@ -67,9 +67,6 @@ namespace PPCTablet.Client
 			
 			try 
 			{
-				UserWorkSpace uws = Global.ActiveWorkSpace;
-				Desktop d = (Desktop)uws.OpenedDesktops[uws.ActiveDesktopIndex];
-
 				MappedValue = "";
 				IsRecording = false;
 				IsAltDown = false;
